@@ -828,20 +828,20 @@ public class Globals : MonoBehaviour {
                 } else {
                     currentReplayCam = cameraRepeat10;
                 }
-                currentReplayCam.GetComponent<Camera>().enabled = true;
+                currentReplayCam.GetComponent<UnityEngine.Camera>().enabled = true;
                 cameraStart = true;
             } else if (replayCount == replaySystem.size()) {//cambiar de cámara i reprodueix el segon temps
-                currentReplayCam.GetComponent<Camera>().enabled = false;
+                currentReplayCam.GetComponent<UnityEngine.Camera>().enabled = false;
                 if (currentReplayCam == cameraRepeat00) {
                     currentReplayCam = cameraRepeat01;
                 } else {
                     currentReplayCam = cameraRepeat11;
                 }
-                currentReplayCam.GetComponent<Camera>().enabled = true;
+                currentReplayCam.GetComponent<UnityEngine.Camera>().enabled = true;
             }
         } else {
             if (currentReplayCam != null) {
-                currentReplayCam.GetComponent<Camera>().enabled = false;
+                currentReplayCam.GetComponent<UnityEngine.Camera>().enabled = false;
             }
         }
     }
@@ -876,7 +876,7 @@ public class Globals : MonoBehaviour {
                     replayState = false;
                     replayCount = 0;
                     release(true);
-                    currentReplayCam.GetComponent<Camera>().enabled = false;
+                    currentReplayCam.GetComponent<UnityEngine.Camera>().enabled = false;
                     currentReplayCam = null;
                     cameraStart = false;
                     return;//evita q pete despres de touch
@@ -890,7 +890,7 @@ public class Globals : MonoBehaviour {
                 replayStartTime = 0;
                 replayCount = 0;
                 if (currentReplayCam != null) {
-                    currentReplayCam.GetComponent<Camera>().enabled = false;
+                    currentReplayCam.GetComponent<UnityEngine.Camera>().enabled = false;
                 }
                 currentReplayCam = null;
                 cameraStart = false;

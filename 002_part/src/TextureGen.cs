@@ -251,23 +251,23 @@ public class TextureGen : MonoBehaviour {
 				transform.Find("03_pla_textura_porter_maniga").gameObject.SetActive(false);
 			}
 			texture = new Texture2D(512,512);
-			GetComponent<Camera>().targetTexture = render_texture_512;
+			GetComponent<UnityEngine.Camera>().targetTexture = render_texture_512;
 		}
 		else {
 			activateEscut();
 			texture = new Texture2D(128,128);
-			GetComponent<Camera>().targetTexture = render_texture_128;
+			GetComponent<UnityEngine.Camera>().targetTexture = render_texture_128;
 		}
 		// Forces white ambient light only for this render, so kit colours come out unshaded. The
 		// earlier value is restored afterwards.
 		Color old_ambient = RenderSettings.ambientLight;
 		RenderSettings.ambientLight = Color.white;
-		GetComponent<Camera>().Render();
+		GetComponent<UnityEngine.Camera>().Render();
 		// ReadPixels copies from RenderTexture.active. The previous active target is kept and
 		// restored so other rendering is unaffected.
 		RenderTexture tmp = RenderTexture.active;
-		RenderTexture.active = GetComponent<Camera>().targetTexture;
-		texture.ReadPixels(new Rect(0, 0, GetComponent<Camera>().targetTexture.width, GetComponent<Camera>().targetTexture.height), 0, 0);
+		RenderTexture.active = GetComponent<UnityEngine.Camera>().targetTexture;
+		texture.ReadPixels(new Rect(0, 0, GetComponent<UnityEngine.Camera>().targetTexture.width, GetComponent<UnityEngine.Camera>().targetTexture.height), 0, 0);
 		texture.Apply();
 		this.gameObject.gameObject.SetActive(false);
 		RenderTexture.active = tmp;

@@ -98,14 +98,14 @@ public class FinalsGames : DefaultGUI
 		
 	}
 	/// <summary>
-	/// Draws one match as two rows of crest, name and score. Team id 0 means the slot is not
+	/// Draws one match as two rows of crest, name and score. Equal ids (both 0) mean the slot is not
 	/// decided yet and nothing is drawn. As a side effect it records the player's unplayed match
 	/// for the Next button.
 	/// </summary>
 	public override void
 	showPartido(Partido p,Rect r,float extra)
 	{
-		if (p.equipo1 == 0 || p.equipo2 == 0)
+		if (p.equipo1 == p.equipo2)
 			return;
 		// The last unplayed match with the player's team in draw order wins; currentPartido is
 		// reset only in CustomStart.

@@ -1,0 +1,19 @@
+// Stands in for the engine's player: the start command.
+//   dotnet run --project stubs/Player -- [--data DIR]
+// DIR holds PlayerPrefs, saved cups and textures, and server/ for the stand-in web server (default:
+// env GAME_DATA_PATH, else ./data). Loads main_menu, then reads commands (PlayerConsole) from
+// standard input until quit, end of input or the game quitting.
+using System;
+
+static class Program
+{
+	static void Main(string[] args)
+	{
+		int i = Array.IndexOf(args, "--data");
+		string data = i >= 0 && i + 1 < args.Length ? args[i + 1] : Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? "data";
+		using var player = new PlayerConsole(data);
+		Console.Write(player.Start());
+		string line;
+		while (!player.Done && (line = Console.ReadLine()) != null) Console.Write(player.Execute(line));
+	}
+}

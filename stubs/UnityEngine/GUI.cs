@@ -1,0 +1,111 @@
+// Stand-in for the engine's immediate-mode GUI (UnityEngine: GUI, GUIStyle, GUIStyleState, GUISkin, RectOffset,
+// TextAnchor, ScaleMode): nothing is drawn; every call is recorded for the frame, clicks and typing come from Engine.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+
+	public class DrawnItem
+	{
+		public string kind, text, texture, style;
+		public Rect rect;
+		public override string ToString() => kind + " " + rect + " '" + text + "' " + texture + " " + style;
+	}
+
+	public class GUI
+	{
+		public static Color color { get; set; } = Color.white;
+		public static bool enabled { get; set; } = true;
+		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+		public static GUISkin skin { get; set; }
+		internal static readonly GUISkin plain = new GUISkin();
+		internal static string pendingClick, click;
+		internal static Dictionary<int, string> pendingTyped = new Dictionary<int, string>(), typed = new Dictionary<int, string>();
+		static List<DrawnItem> drawn = new List<DrawnItem>();
+		static int fields;
+
+		internal static void BeginFrame()
+		{
+			click = pendingClick; pendingClick = null;
+			typed = pendingTyped; pendingTyped = new Dictionary<int, string>();
+			drawn = new List<DrawnItem>();
+			fields = 0;
+		}
+		internal static List<DrawnItem> EndFrame() { click = null; return drawn; }
+		internal static void Reset()
+		{
+			color = Color.white; enabled = true; matrix = Matrix4x4.identity; skin = null;
+			pendingClick = click = null; pendingTyped.Clear(); typed.Clear(); drawn = new List<DrawnItem>();
+		}
+
+		static void Record(string kind, Rect r, string text, Texture tex, GUIStyle style) =>
+			drawn.Add(new DrawnItem { kind = kind, rect = r, text = text, texture = tex?.name ?? style?.normal.background?.name, style = style?.name });
+
+		public static void Label(Rect position, string text) => Record("label", position, text, null, null);
+		public static void Label(Rect position, string text, GUIStyle style) => Record("label", position, text, null, style);
+
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			Record("button", position, text, null, style);
+			if (click is null || !enabled) return false;
+			string bg = style?.normal.background?.name;
+			bool hit = string.Equals(text?.Trim(), click, StringComparison.OrdinalIgnoreCase)
+				|| bg is not null && (bg == click || bg.EndsWith("/" + click))
+				|| string.IsNullOrEmpty(text) && bg is null && string.Equals(style?.name, click, StringComparison.OrdinalIgnoreCase);
+			if (hit) click = null;
+			return hit;
+		}
+
+		public static void DrawTexture(Rect position, Texture image) => Record("texture", position, null, image, null);
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) => Record("texture", position, null, image, null);
+
+		public static string TextField(Rect position, string text, GUIStyle style)
+		{
+			if (typed.Remove(fields++, out string t)) text = t;
+			Record("textfield", position, text, null, style);
+			return text;
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
+		public static void EndScrollView() { }
+	}
+
+	public class GUIStyleState
+	{
+		public Texture2D background { get; set; }
+		public Color textColor { get; set; } = Color.black;
+	}
+
+	public class RectOffset
+	{
+		public int left { get; set; }
+		public int top { get; set; }
+	}
+
+	public class GUIStyle
+	{
+		public string name { get; set; } = "";
+		public GUIStyleState normal { get; } = new GUIStyleState();
+		public RectOffset padding { get; } = new RectOffset();
+		public Font font { get; set; }
+		public TextAnchor alignment { get; set; }
+		public int fontSize { get; set; }
+		public bool wordWrap { get; set; }
+		public static implicit operator GUIStyle(string str) => str is null ? null : (GUI.skin ?? GUI.plain).GetStyle(str);
+	}
+
+	public class GUISkin : Object
+	{
+		readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
+		public Font font { get; set; }
+		public GUIStyle label => GetStyle("label");
+		public GUIStyle GetStyle(string styleName)
+		{
+			if (!styles.TryGetValue(styleName, out GUIStyle s)) styles[styleName] = s = new GUIStyle { name = styleName, font = font };
+			return s;
+		}
+	}
+}

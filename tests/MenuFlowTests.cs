@@ -1,0 +1,131 @@
+// The menu screens from the start command: each test starts the Player on a fresh data folder and
+// walks the screens with the same typed commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MenuFlowTests
+{
+	static PlayerConsole Start(params string[] before)
+	{
+		var p = new PlayerConsole(Path.Combine(Path.GetTempPath(), "menus-" + Guid.NewGuid().ToString("N")));
+		foreach (string c in before) p.Execute(c);
+		Assert.Contains("== scene main_menu", p.Start());
+		return p;
+	}
+
+	[Fact]
+	public void MainMenuSoundSocialCreditsAndExit()
+	{
+		using var p = Start();
+		p.Execute("click soundbutton");
+		Assert.Equal(0, PlayerPrefs.GetInt("GameAudio", 1));
+		Assert.True(AudioListener.pause);
+		Assert.Contains("== opened http://www.facebook.com/gamestudiopage", p.Execute("click facebookbutton"));
+		Assert.Contains("== opened http://www.twitter.com/gamestudiopage", p.Execute("click twitterbutton"));
+
+		Assert.Contains("== scene credits", p.Execute("click creditsbutton"));
+		string page = p.Execute("screen");
+		p.Execute("frames 150");
+		Assert.NotEqual(page, p.Execute("screen"));
+		Assert.Contains("== scene main_menu", p.Execute("click boton_previous"));
+		Assert.Contains("[button] newGUI/boton_nosound", p.Execute("screen"));
+		p.Execute("click boton_nosound");
+		Assert.Equal(1, PlayerPrefs.GetInt("GameAudio", 0));
+		Assert.False(AudioListener.pause);
+
+		p.Execute("key Escape");
+		Assert.Contains(LocaleManager.getLiteral("Leaving soon"), p.Execute("screen"));
+		Assert.DoesNotContain("== quit", p.Execute("click boto_play"));
+		p.Execute("key Escape");
+		Assert.Contains("== quit", p.Execute("click boto_exit"));
+		Assert.True(p.Done);
+	}
+
+	[Fact]
+	public void OptionsAreSaved()
+	{
+		using var p = Start();
+		Assert.Contains("== scene match_options", p.Execute("click optionsbutton"));
+		p.Execute("click boton_next_petit");
+		p.Execute("click boton_next_petit");
+		for (int i = 0; i < 3; i++) p.Execute("key RightArrow");
+		p.Execute("key Return");
+		Assert.Contains("== scene main_menu", p.Execute("click boton_next"));
+		Assert.Equal(2, PlayerPrefs.GetInt("DifficultyLevel", 0));
+		Assert.Equal(2, PlayerPrefs.GetInt("Duration", 0));
+		Assert.Equal("HARD", GlobalData.Difficult);
+		Assert.Equal(10, GlobalData.DurationMinutes);
+		p.Execute("click optionsbutton");
+		string screen = p.Execute("screen");
+		Assert.Contains("[label] " + LocaleManager.getLiteral("hard"), screen);
+		Assert.Contains("[label] " + LocaleManager.getLiteral("10 min"), screen);
+	}
+
+	[Fact]
+	public void FriendlySetupWalksToTheStadium()
+	{
+		using var p = Start();
+		Team[] teams = XMLParser.loadTeams();
+		Assert.Contains("== scene friendly_select", p.Execute("click FRIENDLY"));
+		Assert.Contains("== scene select_team", p.Execute("click KIDS MODE"));
+		Assert.Equal("KIDS", GlobalData.Control);
+		Assert.Contains("== scene main_menu", p.Execute("click boton_previous"));
+
+		p.Execute("click FRIENDLY");
+		Assert.Contains("== scene select_team", p.Execute("click FRIENDLY MATCH"));
+		p.Execute("key RightArrow");
+		Assert.Contains("== scene select_team", p.Execute("click boton_next"));
+		p.Execute("key RightArrow");
+		p.Execute("key RightArrow");
+		Assert.Contains("== scene match_options", p.Execute("click boton_next"));
+		p.Execute("click boton_next_petit");
+		Assert.Contains("== scene select_tactic", p.Execute("click boton_next"));
+		p.Execute("click 442");
+		Assert.Contains("== scene match_preview", p.Execute("click boton_next"));
+		Assert.Contains("== scene tutorial", p.Execute("click boton_next"));
+		Assert.Contains("StadiumLevel", p.Execute("touch 480 320"));
+
+		Assert.EndsWith("StadiumLevel", Engine.CurrentScene);
+		Assert.Equal(teams[1].name, GlobalData.team1.name);
+		Assert.Equal(teams[2].name, GlobalData.team2.name);
+		Assert.Equal("newTactics/442", GlobalData.TacticTeam0);
+		Assert.Equal("MEDIUM", GlobalData.Difficult);
+		Assert.Equal(("NORMAL", "touch", ""), (GlobalData.Control, GlobalData.controller_team1, GlobalData.controller_team2));
+	}
+
+	[Fact]
+	public void FriendlyWithTwoPadsPicksControllersAndBothTactics()
+	{
+		using var p = Start("joysticks Pad A,Pad B");
+		p.Execute("click FRIENDLY");
+		Assert.Contains("== scene select_controler", p.Execute("click FRIENDLY MATCH"));
+		foreach (string c in new[] { "axis Joy0X -1", "axis Joy0X 0", "axis Joy1X 1", "axis Joy1X 0" }) p.Execute(c);
+		Assert.Equal(("pad1", "pad2"), (GlobalData.controller_team1, GlobalData.controller_team2));
+		Assert.Contains("== scene select_team", p.Execute("click boton_next"));
+		p.Execute("click boton_next");
+		p.Execute("click boton_next");
+		Assert.Contains("== scene select_tactic", p.Execute("click boton_next"));
+		Assert.Contains("== scene select_tactic", p.Execute("click boton_next"));
+		p.Execute("click 352");
+		Assert.Contains("== scene match_preview", p.Execute("click boton_next"));
+		Assert.Equal("newTactics/352", GlobalData.TacticTeam1);
+	}
+
+	[Fact]
+	public void CupSetupCreatesAndListsTheCup()
+	{
+		using var p = Start();
+		Assert.Contains("== scene create_competition", p.Execute("click EUROCUP"));
+		Assert.Contains("== scene select_team", p.Execute("click boton_next"));
+		p.Execute("key RightArrow");
+		Assert.Contains("== scene match_options", p.Execute("click boton_next"));
+		Assert.Contains(LocaleManager.getLiteral("Competition type"), p.Execute("screen"));
+		Assert.Contains("== scene group_list", p.Execute("click boton_next"));
+		Assert.Contains("== scene group_board", p.Execute("click boton_next"));
+		Assert.Single(Eurocup.listCompetitions());
+		Assert.Contains("== scene create_competition", p.Execute("click boton_previous"));
+		Assert.Contains("[label] " + LocaleManager.getLiteral(XMLParser.loadTeams()[1].name), p.Execute("screen"));
+	}
+}
