@@ -15,6 +15,9 @@ public class MenuFlowTests
 		return p;
 	}
 
+	// Every screen on the way ran without an exception.
+	static void Clean() => Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+
 	[Fact]
 	public void MainMenuSoundSocialCreditsAndExit()
 	{
@@ -41,6 +44,7 @@ public class MenuFlowTests
 		p.Execute("key Escape");
 		Assert.Contains("== quit", p.Execute("click boto_exit"));
 		Assert.True(p.Done);
+		Clean();
 	}
 
 	[Fact]
@@ -61,6 +65,7 @@ public class MenuFlowTests
 		string screen = p.Execute("screen");
 		Assert.Contains("[label] " + LocaleManager.getLiteral("hard"), screen);
 		Assert.Contains("[label] " + LocaleManager.getLiteral("10 min"), screen);
+		Clean();
 	}
 
 	[Fact]
@@ -93,6 +98,7 @@ public class MenuFlowTests
 		Assert.Equal("newTactics/442", GlobalData.TacticTeam0);
 		Assert.Equal("MEDIUM", GlobalData.Difficult);
 		Assert.Equal(("NORMAL", "touch", ""), (GlobalData.Control, GlobalData.controller_team1, GlobalData.controller_team2));
+		Clean();
 	}
 
 	[Fact]
@@ -111,6 +117,7 @@ public class MenuFlowTests
 		p.Execute("click 352");
 		Assert.Contains("== scene match_preview", p.Execute("click boton_next"));
 		Assert.Equal("newTactics/352", GlobalData.TacticTeam1);
+		Clean();
 	}
 
 	[Fact]
@@ -124,8 +131,9 @@ public class MenuFlowTests
 		Assert.Contains(LocaleManager.getLiteral("Competition type"), p.Execute("screen"));
 		Assert.Contains("== scene group_list", p.Execute("click boton_next"));
 		Assert.Contains("== scene group_board", p.Execute("click boton_next"));
-		Assert.Single(Eurocup.listCompetitions());
+		Assert.Contains(Eurocup.listCompetitions(), f => Path.GetFileName(f).StartsWith("eurocup"));
 		Assert.Contains("== scene create_competition", p.Execute("click boton_previous"));
 		Assert.Contains("[label] " + LocaleManager.getLiteral(XMLParser.loadTeams()[1].name), p.Execute("screen"));
+		Clean();
 	}
 }

@@ -31,6 +31,16 @@ public class CustomInputManager : MonoBehaviour {
 	}
 	
 	
+	// A joystick that was connected and is gone raises the alert.
+	void Update () {
+		bool connected = System.Array.Exists(Input.GetJoystickNames(), n => n != string.Empty);
+		if(wasConnected && !connected){
+			alert_showing = true;
+			alert_time = Time.time;
+		}
+		wasConnected = connected;
+	}
+	
 	void OnGUI () {
 		if(alert_showing){
 			GuiStaticFunctions.default_color = Color.red;

@@ -159,7 +159,9 @@ public class GlobalData : MonoBehaviour
 		int nex = PlayerPrefs.GetInt("NumExecutions", 0);
 		
 		if(GlobalData.isLite) {
-			
+			nextScene = next;
+			interstitialMsg = msg;
+			Application.LoadLevel("interstitial");
 		} else {
 			
 			Application.LoadLevel(next);

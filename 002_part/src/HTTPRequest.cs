@@ -2,9 +2,7 @@ using System.Net.Http;
 
 public class HTTPRequest {
 
-	static HttpClient client = new HttpClient();
-
 	public static string getResponse(string url){
-		return client.GetStringAsync(url).GetAwaiter().GetResult();
+		using (HttpClient client = new HttpClient()) return client.GetStringAsync(url).GetAwaiter().GetResult();
 	}
 }

@@ -54,14 +54,14 @@ public class Team {
 		return load("team_", "player_textures/"+texture);
 	}
 
-	// An edited team uses the PNG saved by TextureGen; inside a cup, the copy Eurocup.saveTeams made.
+	// An edited team uses the PNG saved by TextureGen; inside a cup, the copy Eurocup.saveTeams made, if any.
 	Texture2D load(string prefix, string resource){
 		if(edited){
 			string path = Application.persistentDataPath+"/"+prefix+id;
-			if(GlobalData.is_eurocup && GlobalData.currenteurocup != null)
+			if(GlobalData.is_eurocup && GlobalData.currenteurocup != null && File.Exists(path+"_"+GlobalData.currenteurocup.id))
 				path += "_"+GlobalData.currenteurocup.id;
 			if(File.Exists(path)){
-				Texture2D tex = new Texture2D(2, 2);
+				Texture2D tex = new Texture2D(2, 2){name = Path.GetFileName(path)};
 				tex.LoadImage(File.ReadAllBytes(path));
 				return tex;
 			}

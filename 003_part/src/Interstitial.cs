@@ -24,7 +24,7 @@ public class Interstitial : DefaultGUI
 
 	public GUIStyle gs;
 
-	public int show_counter;
+	public static int show_counter;
 
 	public override void CustomStart()
 	{
@@ -68,9 +68,9 @@ public class Interstitial : DefaultGUI
 		{
 			GlobalData.interstitialMsg = RuntimeServices.op_Addition(GlobalData.interstitialMsg, "\n");
 		}
-		// The counter is an instance field starting at 0, so the pre-increment makes the first
-		// visit 1; the offer shows only when the count is 2, 5, 8 and so on, and every other visit
-		// jumps straight to the next scene.
+		// The counter is static, so it counts the visits of the run; the pre-increment makes the
+		// first visit 1; the offer shows only when the count is 2, 5, 8 and so on, and every other
+		// visit jumps straight to the next scene.
 		if (++show_counter % 3 != 2)
 		{
 			jumpScene(GlobalData.nextScene);

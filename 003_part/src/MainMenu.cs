@@ -197,6 +197,8 @@ public class MainMenu : DefaultGUI
             // selection on the banner's ok button.
             button_selected = buttons.Count-2;  
             rectTextBanner = new Rect(Screen.width/2,banda.rect.yMin + 20*yp, Screen.width * 0.45f,60*yp);
+            mobileIntegration.askBanner();
+            if(mobileIntegration.id_banner != String.Empty) StartCoroutine(downloadTexture());
             fistTime = false;
         }else button_selected = 1;
     }

@@ -1,6 +1,6 @@
 // Stands in for the engine player's input and display: starts the game on a data folder and takes
 // typed commands, one a line, returning what it prints. Commands:
-//   click <text or texture name>   press a GUI button (frames run until it is taken, then a few more)
+//   click <text or texture name>   press a GUI button (offered frame after frame until one takes it)
 //   key <KeyCode>                  press a key once (e.g. key Escape)
 //   hold <KeyCode> on|off          hold or release a key
 //   axis <name> <value>            move an input axis (e.g. axis Horizontal 1, axis Joy0X -1)
@@ -12,8 +12,8 @@
 //   frames <n>                     run n frames (30 a second)
 //   screen                         print the scene and what the last frame drew
 //   quit                           end
-// Lines starting with # are comments. Each scene load prints "== scene <name>", each URL the
-// game opens "== opened <url>", and the game quitting "== quit".
+// After each input the game runs 45 frames (1.5 s). Lines starting with # are comments. Each scene
+// load prints "== scene <name>", each URL the game opens "== opened <url>", the game quitting "== quit".
 using System;
 using System.Globalization;
 using System.IO;
@@ -33,7 +33,6 @@ public class PlayerConsole : IDisposable
 	public PlayerConsole(string data)
 	{
 		Engine.DataPath = Path.GetFullPath(data);
-		Directory.CreateDirectory(Engine.DataPath);
 		server = new StandInServer(Path.Combine(Engine.DataPath, "server"));
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.Start());
 		Engine.SceneBuilder = Scenes.Build;
@@ -82,7 +81,7 @@ public class PlayerConsole : IDisposable
 		return Flush();
 	}
 
-	// The click is offered frame after frame until a button it names is drawn (and so takes it).
+	// A click lasts one frame, so it is offered again until a frame draws a button it names.
 	void Click(string t)
 	{
 		for (int n = 0; n < Patience && !Done; n++)
@@ -134,7 +133,7 @@ public class PlayerConsole : IDisposable
 		foreach (var d in Engine.Drawn)
 		{
 			string what = !string.IsNullOrEmpty(d.text) ? d.text : d.texture ?? (d.kind == "button" ? d.style : null);
-			if (!string.IsNullOrEmpty(what)) output.AppendLine("[" + d.kind + "] " + what.Replace("\n", " / "));
+			if (!string.IsNullOrEmpty(what) || d.kind == "textfield") output.AppendLine("[" + d.kind + "] " + what?.Replace("\n", " / "));
 		}
 	}
 

@@ -15,5 +15,6 @@ static class Program
 		Console.Write(player.Start());
 		string line;
 		while (!player.Done && (line = Console.ReadLine()) != null) Console.Write(player.Execute(line));
+		UnityEngine.PlayerPrefs.Save(); // as the engine does when the application ends
 	}
 }

@@ -29,7 +29,7 @@ public static partial class Scenes
 				for (int i = 1; i <= 3; i++) Player("player " + i).tag = "Player";
 				Screen<Champions>();
 				break;
-			case "customize_teams": Screen<CustomizeTeams>(); break;
+			case "customize_teams": Screen<CustomizeTeams>().input_name2 = ""; break;
 			case "custom_teams_list": Screen<CustomTeamsList>(); break;
 			case "custom_team_download": { var kit = Kit(); Screen<CustomTeamDownload>().textgenobj = kit; break; }
 			case "team_edit": { Player("player 1"); var kit = Kit(); Screen<TeamEdit>().textgenobj = kit; break; }
@@ -54,6 +54,8 @@ public static partial class Scenes
 		cross.gameID = 1;
 		cross.promoPanel = panel;
 		cross.promoImage = image;
+		Child(panel, "OK").AddComponent<Button>().onClick = cross.buttonOKClicked;
+		Child(panel, "Cancel").AddComponent<Button>().onClick = cross.buttonCancelClicked;
 	}
 
 	static T Screen<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();

@@ -7,7 +7,8 @@
 //   Engine.Frame(), RunFrames(n), FrameTime (1/30 s), Reset() (everything, persistent objects too)
 //   Frame order: Awake (on creation), Start, Update, coroutines, OnGUI (recorded in Drawn), OnTriggerEnter, LoadLevel
 //   Engine.Drawn: List<DrawnItem> of the last frame (kind label/button/texture/textfield, rect, text, texture, style)
-//   Engine.Click(target): next frame the first GUI.Button with that text or background texture name returns true
+//   Engine.Click(target): next frame the first GUI.Button with that text or background texture name returns true,
+//     else an active UI.Button whose object has that name is pressed (active UI images and buttons are in Drawn)
 //   Engine.TypeText(index, text): next frame the index-th GUI.TextField returns text
 //   Engine.PressKey(k), HoldKey(k, held), SetAxis(name, v), SetButton(name, down), JoystickNames,
 //   Engine.Touch(x, y, held) (one finger per screen half; not held = one frame), SetMouse(x, y, down)
@@ -102,6 +103,7 @@ namespace UnityEngine
 				}
 			foreach (MonoBehaviour b in Scripts())
 				if (Runs(b) && b.started) Send(b, "OnGUI", null);
+			GUI.RecordPanels(objects.Where(g => g.activeInHierarchy).ToArray());
 			Drawn = GUI.EndFrame();
 			CheckTriggers();
 			if (pendingLevel is not null) LoadScene(pendingLevel);

@@ -41,6 +41,18 @@ namespace UnityEngine
 			pendingClick = click = null; pendingTyped.Clear(); typed.Clear(); drawn = new List<DrawnItem>();
 		}
 
+		internal static void RecordPanels(IEnumerable<GameObject> active)
+		{
+			foreach (GameObject g in active)
+				foreach (Component c in g.comps)
+					if (c is UI.Image im) Record("image", new Rect(), g.name, im.sprite?.texture, null);
+					else if (c is UI.Button bt && ((MonoBehaviour)bt).enabled)
+					{
+						Record("button", new Rect(), g.name, null, null);
+						if (click is not null && string.Equals(g.name, click, StringComparison.OrdinalIgnoreCase)) { click = null; bt.onClick?.Invoke(); }
+					}
+		}
+
 		static void Record(string kind, Rect r, string text, Texture tex, GUIStyle style) =>
 			drawn.Add(new DrawnItem { kind = kind, rect = r, text = text, texture = tex?.name ?? style?.normal.background?.name, style = style?.name });
 
@@ -50,6 +62,9 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Record("button", position, text, null, style);
+			// A mouse press (a touch works it) inside the button presses it too, as on the engine.
+			Vector3 m = Input.mousePosition;
+			if (enabled && Input.GetMouseButtonDown(0) && m.x >= position.x && m.x < position.xMax && Screen.height - m.y >= position.y && Screen.height - m.y < position.yMax) return true;
 			if (click is null || !enabled) return false;
 			string bg = style?.normal.background?.name;
 			bool hit = string.Equals(text?.Trim(), click, StringComparison.OrdinalIgnoreCase)

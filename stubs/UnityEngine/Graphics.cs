@@ -145,4 +145,10 @@ namespace UnityEngine.UI
 	{
 		public UnityEngine.Sprite sprite { get; set; }
 	}
+
+	// A panel button: shown by the Player while active, pressed by a click on its object's name.
+	public class Button : MonoBehaviour
+	{
+		public System.Action onClick;
+	}
 }
