@@ -27,7 +27,9 @@ public class MatchTests
 		GlobalData.Control = "NORMAL";
 		GlobalData.controller_team1 = "pad1";
 		GlobalData.controller_team2 = string.Empty;
+		GlobalData.Difficult = "EASY";
 		GlobalData.DurationMinutes = 1;
+		GlobalData.TacticTeam0 = "newTactics/451";
 		GlobalData.TacticTeam1 = "newTactics/442";
 		Engine.LoadScene("dayStadiumLevel");
 		Engine.SetAxis("Joy0X", 1);
