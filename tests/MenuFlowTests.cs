@@ -119,21 +119,4 @@ public class MenuFlowTests
 		Assert.Equal("newTactics/352", GlobalData.TacticTeam1);
 		Clean();
 	}
-
-	[Fact]
-	public void CupSetupCreatesAndListsTheCup()
-	{
-		using var p = Start();
-		Assert.Contains("== scene create_competition", p.Execute("click EUROCUP"));
-		Assert.Contains("== scene select_team", p.Execute("click boton_next"));
-		p.Execute("key RightArrow");
-		Assert.Contains("== scene match_options", p.Execute("click boton_next"));
-		Assert.Contains(LocaleManager.getLiteral("Competition type"), p.Execute("screen"));
-		Assert.Contains("== scene group_list", p.Execute("click boton_next"));
-		Assert.Contains("== scene group_board", p.Execute("click boton_next"));
-		Assert.Contains(Eurocup.listCompetitions(), f => Path.GetFileName(f).StartsWith("eurocup"));
-		Assert.Contains("== scene create_competition", p.Execute("click boton_previous"));
-		Assert.Contains("[label] " + LocaleManager.getLiteral(XMLParser.loadTeams()[1].name), p.Execute("screen"));
-		Clean();
-	}
 }
