@@ -133,7 +133,9 @@ public class PlayerConsole : IDisposable
 		foreach (var d in Engine.Drawn)
 		{
 			string what = !string.IsNullOrEmpty(d.text) ? d.text : d.texture ?? (d.kind == "button" ? d.style : null);
-			if (!string.IsNullOrEmpty(what) || d.kind == "textfield") output.AppendLine("[" + d.kind + "] " + what?.Replace("\n", " / "));
+			// A button also tells where a touch presses it (from the lower left).
+			string at = d.kind == "button" && d.rect.width > 0 ? FormattableString.Invariant($" @ {d.rect.x + d.rect.width / 2:0} {Engine.ScreenHeight - d.rect.y - d.rect.height / 2:0}") : "";
+			if (!string.IsNullOrEmpty(what) || d.kind == "textfield") output.AppendLine("[" + d.kind + "] " + what?.Replace("\n", " / ") + at);
 		}
 	}
 

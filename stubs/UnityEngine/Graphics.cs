@@ -1,5 +1,5 @@
 // Stand-in for the engine's graphics (UnityEngine: Texture, Texture2D, RenderTexture, Camera, Material, Renderer,
-// RenderSettings, Sprite; UnityEngine.UI.Image). Camera.Render paints the colours of the camera object's active
+// RenderSettings, Sprite; UnityEngine.UI.Image, Button). Camera.Render paints the colours of the camera object's active
 // child renderers, one band each; PNG files are real (BigGustave).
 using System;
 using System.Collections.Generic;
