@@ -20,5 +20,8 @@ public class GuiStaticFunctions {
 		}
 		style.normal.textColor = default_color;
 		GUI.Label(new Rect(x, y, w, h), text, style);
+		// A colour or anchor set by the caller is for the next label only.
+		default_color = Color.white;
+		default_anchor = TextAnchor.MiddleCenter;
 	}
 }

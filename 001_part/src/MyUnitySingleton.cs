@@ -13,6 +13,7 @@ public class MyUnitySingleton : MonoBehaviour {
 		}
 		instance = this;
 		DontDestroyOnLoad(this.gameObject);
+		playMusic();
 	}
 
 	static AudioSource music(){

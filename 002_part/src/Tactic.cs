@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.IO;
 using System.Collections.Generic;
 
 // A formation: ten outfield positions on the SelectTactic grid (x 0..14, y 0..15).
@@ -10,13 +9,10 @@ public class Tactic {
 	public int[] positionsx = new int[10];
 	public int[] positionsy = new int[10];
 
-	// Every file in Resources/newTactics, sorted by name so a stored selection index stays valid.
-	public static Tactic[] loadTactics(){
-		List<string> names = new List<string>();
-		foreach(string f in Directory.GetFiles(Path.Combine(Engine.ResourcesPath, "newTactics")))
-			names.Add(Path.GetFileNameWithoutExtension(f));
-		names.Sort(StringComparer.Ordinal);
+	// The tactic files the game ships in Resources/newTactics; a stored selection is an index here.
+	static string[] names = {"343", "352", "433", "442", "451"};
 
+	public static Tactic[] loadTactics(){
 		List<Tactic> result = new List<Tactic>();
 		foreach(string n in names){
 			TextAsset asset = Resources.Load("newTactics/"+n, typeof(TextAsset)) as TextAsset;

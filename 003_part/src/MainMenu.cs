@@ -77,6 +77,7 @@ public class MainMenu : DefaultGUI
     public override void CustomStart() 
     {
         GlobalData.Control = "NORMAL";
+        GlobalData.is_eurocup = false;
         GlobalData.checkUnlocked();
         start_time = Time.time;
         // Without joysticks, a console friendly match skips controller selection and goes straight

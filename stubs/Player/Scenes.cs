@@ -29,7 +29,8 @@ public static partial class Scenes
 				for (int i = 1; i <= 3; i++) Player("player " + i).tag = "Player";
 				Screen<Champions>();
 				break;
-			case "customize_teams": Screen<CustomizeTeams>().input_name2 = ""; break;
+			case "customize_teams":
+				{ var s = Screen<CustomizeTeams>(); s.input_name2 = ""; s.tex = (Texture)Resources.Load("newGUI/blackBackGround", typeof(Texture2D)); break; }
 			case "custom_teams_list": Screen<CustomTeamsList>(); break;
 			case "custom_team_download": { var kit = Kit(); Screen<CustomTeamDownload>().textgenobj = kit; break; }
 			case "team_edit": { Player("player 1"); var kit = Kit(); Screen<TeamEdit>().textgenobj = kit; break; }
@@ -44,7 +45,7 @@ public static partial class Scenes
 		new GameObject("InAppPayments").AddComponent<InAppPayments>();
 		new GameObject("CustomInputManager").AddComponent<CustomInputManager>();
 		var music = new GameObject("MyUnitySingleton");
-		music.AddComponent<AudioSource>();
+		music.AddComponent<AudioSource>().clip = new AudioClip { name = "menu_music", length = 180 };
 		music.AddComponent<MyUnitySingleton>();
 		var promo = new GameObject("RenmeTraCrosspromo");
 		var panel = Child(promo, "PromoPanel");
