@@ -56,10 +56,11 @@ public class PlatformTests : IDisposable
 		foreach (string c in new[] { "click FRIENDLY", "click FRIENDLY MATCH", "click boton_next", "click boton_next", "click boton_next", "click boton_next", "click boton_next" })
 			p.Execute(c);
 		Assert.Contains("== scene dayStadiumLevel", p.Execute("touch 480 320"));
-		int n = activity.Calls.Count;
 		Banners.showAd();
-		p.Execute("frames 330");
-		Assert.Equal(new[] { "showAd", "hideAd" }, activity.Calls.GetRange(n, activity.Calls.Count - n));
+		p.Execute("frames 250");
+		Assert.DoesNotContain("hideAd", activity.Calls);
+		p.Execute("frames 60");
+		Assert.Single(activity.Calls, "hideAd");
 		mobileIntegration.adsRemoved = true;
 		p.Execute("key Escape");
 		Assert.DoesNotContain("showInterstitial", activity.Calls);

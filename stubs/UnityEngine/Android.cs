@@ -59,7 +59,6 @@ public class AndroidActivityStandIn
 	public void hideAd() => R("hideAd");
 	public void disableAds() => R("disableAds");
 	public void createInterstitial(string key) { R("createInterstitial"); interstitial = true; }
-	public bool showInterstitial() { R("showInterstitial"); return interstitial; }
 	public bool showInterstitial(string unit) { R("showInterstitial"); return interstitial; }
 	public bool isInterstitialReady() => interstitial;
 	public int getAdHeight() => 50;

@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static int height => Engine.ScreenHeight;
 	}
 
-	public enum SystemLanguage { English, Spanish, Catalan }
+	public enum SystemLanguage { English }
 
 	public class Application
 	{
@@ -56,7 +56,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => P.TryGetValue(key, out string v) && v[0] == 'i' ? int.Parse(v.Substring(1)) : defaultValue;
 		public static void SetString(string key, string value) => P[key] = "s" + value;
 		public static string GetString(string key, string defaultValue = "") => P.TryGetValue(key, out string v) && v[0] == 's' ? v.Substring(1) : defaultValue;
-		public static bool HasKey(string key) => P.ContainsKey(key);
 	}
 
 	public class TextAsset : Object

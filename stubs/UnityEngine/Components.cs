@@ -14,12 +14,11 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 
 		internal bool Overlaps(Collider o)
 		{
-			Vector3 a = transform.position + center, b = o.transform.position + o.center, sa = Scaled(), sb = o.Scaled();
+			Vector3 a = transform.position, b = o.transform.position, sa = Scaled(), sb = o.Scaled();
 			return Math.Abs(a.x - b.x) * 2 < sa.x + sb.x && Math.Abs(a.y - b.y) * 2 < sa.y + sb.y && Math.Abs(a.z - b.z) * 2 < sa.z + sb.z;
 		}
 		Vector3 Scaled() { Vector3 s = transform.localScale; return new Vector3(size.x * Math.Abs(s.x), size.y * Math.Abs(s.y), size.z * Math.Abs(s.z)); }

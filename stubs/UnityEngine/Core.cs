@@ -79,7 +79,6 @@ namespace UnityEngine
 
 		public Transform transform => tr;
 		public GameObject gameObject => this;
-		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (tr.parent is null || tr.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value)
@@ -106,7 +105,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
-		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		public void SendMessage(string methodName, object value = null) { foreach (var m in comps.OfType<MonoBehaviour>().ToArray()) Engine.Send(m, methodName, value); }
 
 		public static GameObject Find(string name)
@@ -196,7 +194,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines() => routines.Clear();
 		public static void print(object message) => Debug.Log(message);
 
 		internal override Component Clone()

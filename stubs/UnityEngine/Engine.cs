@@ -4,7 +4,7 @@
 //   Engine.SceneBuilder    Action<string>: builds a scene's objects; Awake runs after it returns
 //   Engine.LoadScene(name) immediate: destroys all but DontDestroyOnLoad objects, builds, raises SceneLoaded
 //   Engine.CurrentScene, event SceneLoaded; Application.LoadLevel only records the request (applied at frame end)
-//   Engine.Frame(), RunFrames(n), FrameTime (1/30 s), Reset() (everything, persistent objects too)
+//   Engine.Frame(), FrameTime (1/30 s), Reset() (everything, persistent objects too)
 //   Frame order: Awake (on creation), Start, Update, coroutines, OnGUI (recorded in Drawn), OnTriggerEnter, LoadLevel
 //   Engine.Drawn: List<DrawnItem> of the last frame (kind label/button/texture/textfield, rect, text, texture, style)
 //   Engine.Click(target): next frame the first GUI.Button with that text or background texture name returns true,
@@ -12,7 +12,6 @@
 //   Engine.TypeText(index, text): next frame the index-th GUI.TextField returns text
 //   Engine.PressKey(k), HoldKey(k, held), SetAxis(name, v), SetButton(name, down), JoystickNames,
 //   Engine.Touch(x, y, held) (one finger per screen half; not held = one frame), SetMouse(x, y, down)
-//   Engine.Broadcast(message, value): sends e.g. OnApplicationPause to every active script
 //   Engine.OpenedUrls, QuitRequested, Log (Debug.Log/print/exceptions), SoundsPlayed, ScreenWidth/ScreenHeight
 //   AndroidActivityStandIn.Instance: ad/billing activity; only its Approve(sku) lets a purchase succeed
 using System;
@@ -82,7 +81,6 @@ namespace UnityEngine
 			AndroidActivityStandIn.Instance = new AndroidActivityStandIn();
 		}
 
-		public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
 		public static void Frame()
 		{
@@ -108,11 +106,6 @@ namespace UnityEngine
 			CheckTriggers();
 			if (pendingLevel is not null) LoadScene(pendingLevel);
 			Input.EndFrame();
-		}
-
-		public static void Broadcast(string message, object value = null)
-		{
-			foreach (MonoBehaviour b in Scripts()) if (Runs(b)) Send(b, message, value);
 		}
 
 		static MonoBehaviour[] Scripts() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToArray();

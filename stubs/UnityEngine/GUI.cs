@@ -53,8 +53,11 @@ namespace UnityEngine
 					}
 		}
 
+		// Inside a scroll view, rects are relative to its origin less the scroll position.
+		static Vector2 scroll;
+		static Rect Shift(Rect r) => new Rect(r.x + scroll.x, r.y + scroll.y, r.width, r.height);
 		static void Record(string kind, Rect r, string text, Texture tex, GUIStyle style) =>
-			drawn.Add(new DrawnItem { kind = kind, rect = r, text = text, texture = tex?.name ?? style?.normal.background?.name, style = style?.name });
+			drawn.Add(new DrawnItem { kind = kind, rect = Shift(r), text = text, texture = tex?.name ?? style?.normal.background?.name, style = style?.name });
 
 		public static void Label(Rect position, string text) => Record("label", position, text, null, null);
 		public static void Label(Rect position, string text, GUIStyle style) => Record("label", position, text, null, style);
@@ -64,6 +67,7 @@ namespace UnityEngine
 			Record("button", position, text, null, style);
 			// A mouse press (a touch works it) inside the button presses it too, as on the engine.
 			Vector3 m = Input.mousePosition;
+			position = Shift(position);
 			if (enabled && Input.GetMouseButtonDown(0) && m.x >= position.x && m.x < position.xMax && Screen.height - m.y >= position.y && Screen.height - m.y < position.yMax) return true;
 			if (click is null || !enabled) return false;
 			string bg = style?.normal.background?.name;
@@ -84,8 +88,12 @@ namespace UnityEngine
 			return text;
 		}
 
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
-		public static void EndScrollView() { }
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+		{
+			scroll = new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y);
+			return scrollPosition;
+		}
+		public static void EndScrollView() => scroll = new Vector2(0, 0);
 	}
 
 	public class GUIStyleState

@@ -63,11 +63,6 @@ namespace UnityEngine
 
 		public void Apply() { }
 
-		public Color GetPixel(int x, int y)
-		{
-			int i = (y * w + x) * 4;
-			return new Color(px[i] / 255f, px[i + 1] / 255f, px[i + 2] / 255f, px[i + 3] / 255f);
-		}
 	}
 
 	public class RenderTexture : Texture
