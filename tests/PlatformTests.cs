@@ -32,14 +32,14 @@ public class PlatformTests : IDisposable
 	public void PurchaseIsCancelledUntilTheTestApprovesIt()
 	{
 		using var p = Start(true);
-		Assert.Contains("initInapps", activity.Calls);
+		Assert.Contains(activity.Calls, c => c.StartsWith("initInapps"));
 		Assert.Contains("restorePurchases", activity.Calls);
 		Assert.Equal("0,99 EUR", InAppPayments.getInAppProduct("team_editor").price);
 		GlobalData.isEditorOpen = false;
 		p.Execute("click EDIT TEAMS");
 		p.Execute("click " + LocaleManager.getLiteral("EDIT YOUR TEAM SET"));
 		p.Execute("frames 60");
-		Assert.Contains("startPurchaseInApp:team_editor", activity.Calls);
+		Assert.Contains("startPurchaseInApp team_editor", activity.Calls);
 		Assert.Equal(InAppPayments.STATE_PENDING, InAppPayments.responseCode);
 		Assert.False(GlobalData.isEditorOpen);
 		activity.Approve("team_editor");
@@ -63,10 +63,10 @@ public class PlatformTests : IDisposable
 		Assert.Single(activity.Calls, "hideAd");
 		mobileIntegration.adsRemoved = true;
 		p.Execute("key Escape");
-		Assert.DoesNotContain("showInterstitial", activity.Calls);
+		Assert.DoesNotContain(activity.Calls, c => c.StartsWith("showInterstitial"));
 		mobileIntegration.adsRemoved = false;
 		p.Execute("click boto_exit");
-		Assert.Single(activity.Calls, "showInterstitial");
+		Assert.Single(activity.Calls, "showInterstitial EXIT");
 	}
 
 	[Fact]

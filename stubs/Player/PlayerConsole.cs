@@ -13,7 +13,8 @@
 //   screen                         print the scene and what the last frame drew
 //   quit                           end
 // After each input the game runs 45 frames (1.5 s). Lines starting with # are comments. Each scene
-// load prints "== scene <name>", each URL the game opens "== opened <url>", the game quitting "== quit".
+// load prints "== scene <name>", each URL the game opens "== opened <url>", each call on the Android activity
+// "== activity <method> <arguments>", the game quitting "== quit".
 using System;
 using System.Globalization;
 using System.IO;
@@ -27,7 +28,7 @@ public class PlayerConsole : IDisposable
 	const int Step = 45, Patience = 150;
 	readonly StringBuilder output = new StringBuilder();
 	readonly StandInServer server;
-	int urls;
+	int urls, calls;
 	public bool Done { get; private set; }
 
 	public PlayerConsole(string data)
@@ -119,6 +120,7 @@ public class PlayerConsole : IDisposable
 		{
 			Engine.Frame();
 			while (urls < Engine.OpenedUrls.Count) output.AppendLine("== opened " + Engine.OpenedUrls[urls++]);
+			while (calls < AndroidActivityStandIn.Instance.Calls.Count) output.AppendLine("== activity " + AndroidActivityStandIn.Instance.Calls[calls++]);
 			if (Engine.QuitRequested)
 			{
 				output.AppendLine("== quit");

@@ -143,21 +143,17 @@ public class StandInServer
 		}
 		else if (name == "banner_server.php")
 		{
-			// impresion: the first kept banner not in the comma-separated seen list; click: codigo 1.
+			// impresion: the first kept banner not in the comma-separated seen list.
 			type = "application/json";
-			if (Get(f, "accion") == "click") text = "{\"codigo\":\"1\"}";
+			var seen = Get(f, "seen").Split(',');
+			string id = Directory.GetFiles(banners, "*.txt").Select(Path.GetFileNameWithoutExtension)
+				.OrderBy(i => i.Length).ThenBy(i => i, StringComparer.Ordinal).FirstOrDefault(i => !seen.Contains(i));
+			if (id == null) text = "{\"codigo\":\"0\"}";
 			else
 			{
-				var seen = Get(f, "seen").Split(',');
-				string id = Directory.GetFiles(banners, "*.txt").Select(Path.GetFileNameWithoutExtension)
-					.OrderBy(i => i.Length).ThenBy(i => i, StringComparer.Ordinal).FirstOrDefault(i => !seen.Contains(i));
-				if (id == null) text = "{\"codigo\":\"0\"}";
-				else
-				{
-					string[] t = File.ReadAllText(Path.Combine(banners, id + ".txt")).Replace("\r", "").Split('\n');
-					text = "{\"codigo\":\"1\",\"id_banner\":\"" + id + "\",\"titulo\":\"" + Json(t[0])
-						+ "\",\"descripcion\":\"" + Json(t.Length > 1 ? t[1] : "") + "\"}";
-				}
+				string[] t = File.ReadAllText(Path.Combine(banners, id + ".txt")).Replace("\r", "").Split('\n');
+				text = "{\"codigo\":\"1\",\"id_banner\":\"" + id + "\",\"titulo\":\"" + Json(t[0])
+					+ "\",\"descripcion\":\"" + Json(t.Length > 1 ? t[1] : "") + "\"}";
 			}
 		}
 		else if (path.Contains("/images/banners/") && File.Exists(Path.Combine(banners, name)))

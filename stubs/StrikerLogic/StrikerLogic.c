@@ -8,7 +8,7 @@
 #include <string.h>
 
 enum { START, PLAYING, END, THROWIN = 5, GOAL, GOALKICK, CORNER, HALFTIME = 12 };
-#define N 27 /* 0-9 home, 10 home keeper, 11-20 away, 21 away keeper, 22-24 referees */
+#define N 25 /* 0-9 home, 10 home keeper, 11-20 away, 21 away keeper, 22-24 referees */
 #define T 0.025f
 #define LEN 700.f
 #define WID 450.f
@@ -51,7 +51,8 @@ static int nearest(int t) {
 
 static void restart(int s, float x, float z, int t) {
 	int i;
-	state = s; side = t; owner = -1; timer = s == GOAL || s == HALFTIME ? 2 : 1;
+	/* After a goal the ball stays in the net past the 3 s Globals waits before its replay. */
+	state = s; side = t; owner = -1; timer = s == GOAL ? 3.5f : s == HALFTIME ? 2 : 1;
 	ball[0] = x; ball[1] = 0; ball[2] = z; bv[0] = bv[1] = bv[2] = 0;
 	if (s == START) for (i = 0; i < 22; i++) {
 		px[i] = keeper(i) ? 0 : bx[i]; pz[i] = keeper(i) ? -sgn(team(i)) * 685 : bz[i];
@@ -214,7 +215,6 @@ int getState(float *p, int *s) {
 }
 
 int getOnlineState(float *p, int *s) { return getState(p, s); }
-int getOnlineStatus(void) { return 7; } /* onGame */
 int getMatchTime(void) { return (int)ms; }
 int getLocalGoals(void) { return goals[0]; }
 int getVisitorGoals(void) { return goals[1]; }

@@ -1,6 +1,7 @@
 // Stand-in for the engine's Java bridge (UnityEngine: AndroidJavaObject, AndroidJavaClass, AndroidJNI) and for the
 // game's Android activity (AndroidActivityStandIn): ad calls are recorded, billing answers unpaid (cancelled)
-// unless a test calls Approve(sku) itself. Calls holds each method name, or "name:arg" for one-argument calls.
+// unless a test calls Approve(sku) itself. Calls holds every call the game makes, "name arg1 arg2 ...", but for the
+// queries it polls (get*, is*, received*, purchased*).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,6 +26,8 @@ namespace UnityEngine
 			object t = activity ? AndroidActivityStandIn.Instance : null;
 			MethodInfo m = t?.GetType().GetMethods().FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
 			if (m is null) throw new MissingMethodException("Java method not found: " + name);
+			if (!new[] { "get", "is", "received", "purchased" }.Any(name.StartsWith))
+				AndroidActivityStandIn.Instance.Calls.Add(string.Join(" ", args.Prepend(name)).TrimEnd());
 			return m.Invoke(t, args.Zip(m.GetParameters(), (a, p) => Convert.ChangeType(a, p.ParameterType)).ToArray());
 		}
 
@@ -53,29 +56,27 @@ public class AndroidActivityStandIn
 	int state = 1;
 	string sku = "", request;
 
-	void R(string s) => Calls.Add(s);
-	public void setupAds(string key, string position) => R("setupAds");
-	public void showAd() => R("showAd");
-	public void hideAd() => R("hideAd");
-	public void disableAds() => R("disableAds");
-	public void createInterstitial(string key) { R("createInterstitial"); interstitial = true; }
-	public bool showInterstitial(string unit) { R("showInterstitial"); return interstitial; }
+	public void setupAds(string key, string position) { }
+	public void showAd() { }
+	public void hideAd() { }
+	public void disableAds() { }
+	public void createInterstitial(string key) { interstitial = true; }
+	public bool showInterstitial(string unit) => interstitial;
 	public bool isInterstitialReady() => interstitial;
 	public int getAdHeight() => 50;
 	public int getAdWidth() => 320;
-	public void trackPageView(string page) => R("trackPageView:" + page);
-	public void trackStop() => R("trackStop");
+	public void trackPageView(string page) { }
+	public void trackStop() { }
 
 	public string initInapps(string skusJson, string nonConsumablesJson, bool ouya)
 	{
-		R("initInapps");
 		queried = true;
 		string[] skus = JsonSerializer.Deserialize<string[]>(skusJson);
 		return JsonSerializer.Serialize(skus.Distinct().ToDictionary(s => s, s => "0,99 €"), new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
 	}
 	public bool receivedQueryProducts() => queried;
-	public void startPurchaseInApp(string product) { R("startPurchaseInApp:" + product); Request(product); }
-	public void startPurchaseInAppOUYA(string product) { R("startPurchaseInAppOUYA:" + product); Request(product); }
+	public void startPurchaseInApp(string product) => Request(product);
+	public void startPurchaseInAppOUYA(string product) => Request(product);
 	void Request(string product)
 	{
 		request = sku = product;
@@ -95,7 +96,6 @@ public class AndroidActivityStandIn
 	public void unityMessageRead() { state = 1; request = null; }
 	public void restorePurchases()
 	{
-		R("restorePurchases");
 		if (owned.Count == 0) return;
 		state = 4;
 		sku = JsonSerializer.Serialize(owned.OrderBy(s => s));

@@ -57,7 +57,9 @@ namespace UnityEngine
 		static Vector2 scroll;
 		static Rect Shift(Rect r) => new Rect(r.x + scroll.x, r.y + scroll.y, r.width, r.height);
 		static void Record(string kind, Rect r, string text, Texture tex, GUIStyle style) =>
-			drawn.Add(new DrawnItem { kind = kind, rect = Shift(r), text = text, texture = tex?.name ?? style?.normal.background?.name, style = style?.name });
+			drawn.Add(new DrawnItem { kind = kind, rect = Shift(r), text = text, texture = Name(tex) ?? Name(style?.normal.background), style = style?.name });
+		// A texture without a name (rendered by the game) is told by its size.
+		static string Name(Texture t) => t is null ? null : t.name != "" ? t.name : "generated " + t.width + "x" + t.height;
 
 		public static void Label(Rect position, string text) => Record("label", position, text, null, null);
 		public static void Label(Rect position, string text, GUIStyle style) => Record("label", position, text, null, style);

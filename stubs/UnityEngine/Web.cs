@@ -21,11 +21,14 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone => true;
 		public string text => Encoding.UTF8.GetString(bytes);
-		public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
+		readonly string url;
+		// The texture is named by the file of its URL.
+		public Texture2D texture { get { var t = new Texture2D(8, 8) { name = System.IO.Path.GetFileName(new Uri(url).AbsolutePath) }; t.LoadImage(bytes); return t; } }
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
+			this.url = url;
 			if (http is null || proxy != HttpClient.DefaultProxy) { proxy = HttpClient.DefaultProxy; http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) }; }
 			try
 			{
