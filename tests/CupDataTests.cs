@@ -24,27 +24,6 @@ public class CupDataTests
 	}
 
 	[Fact]
-	public void GroupMatchdayKeepsScoreSimulatesOthersSortsAndAdvances()
-	{
-		Eurocup c = Play(1);
-		Assert.Equal((1, 2), (c.fase, c.jornada));
-		Partido mine = c.fases[0].grupos[2].jornadas[0].partidos[0];
-		Assert.Equal((8, 9, 3, 1, 1), (mine.equipo1, mine.equipo2, mine.goles1, mine.goles2, mine.jugado));
-		foreach (Grupo g in c.fases[0].grupos) {
-			foreach (Partido p in g.jornadas[0].partidos)
-				Assert.Equal(1, p.jugado);
-			Assert.All(g.jornadas[1].partidos, p => Assert.Equal(0, p.jugado));
-			for (int i = 1; i < 4; i++) {
-				Equipo a = g.equipos[i - 1], b = g.equipos[i];
-				Assert.Equal(1, b.partidos_jugados);
-				Assert.True(a.puntos > b.puntos || a.puntos == b.puntos && a.goles_favor - a.goles_contra >= b.goles_favor - b.goles_contra);
-			}
-		}
-		Equipo spain = c.fases[0].grupos[2].equipos.Find(e => e.id == 8);
-		Assert.Equal((3, 3, 1), (spain.puntos, spain.goles_favor, spain.goles_contra));
-	}
-
-	[Fact]
 	public void AfterRoundThreeQuarterFinalsArePairedCrosswise()
 	{
 		Eurocup c = Play(3);

@@ -59,8 +59,22 @@ public class CupFlowTests
 	{
 		using var p = Create();
 		Assert.Contains("== scene group_games", Play(p, "touch 173 288 hold", "touch 700 300 hold", "touch 290 173 hold", "touch 700 300 release"));
-		Partido mine = XMLParser.loadSavedEurocup(Saved).fases[0].grupos[0].jornadas[0].partidos[0];
+		Eurocup c = XMLParser.loadSavedEurocup(Saved);
+		Assert.Equal((1, 2), (c.fase, c.jornada));
+		Partido mine = c.fases[0].grupos[0].jornadas[0].partidos[0];
 		Assert.Equal((1, 1, GlobalData.goals_1, GlobalData.goals_2), (mine.jugado, mine.equipo2, mine.goles2, mine.goles1));
+		foreach (Grupo g in c.fases[0].grupos)
+		{
+			Assert.All(g.jornadas[0].partidos, m => Assert.Equal(1, m.jugado));
+			Assert.All(g.jornadas[1].partidos, m => Assert.Equal(0, m.jugado));
+			for (int i = 1; i < 4; i++)
+			{
+				Equipo a = g.equipos[i - 1], b = g.equipos[i];
+				Assert.True(a.puntos > b.puntos || a.puntos == b.puntos && a.goles_favor - a.goles_contra >= b.goles_favor - b.goles_contra);
+			}
+		}
+		Equipo greece = c.fases[0].grupos[0].equipos.Find(e => e.id == 1);
+		Assert.Equal((GlobalData.goals_1, GlobalData.goals_2), (greece.goles_favor, greece.goles_contra));
 		Assert.Contains("[label] Greece\n[label] " + mine.goles2 + "\n", p.Execute("screen"));
 		p.Execute("click boton_next");
 		Assert.Contains("[label] Round 2", p.Execute("screen"));

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -45,5 +46,23 @@ public class MatchTests
 		Frames(4000, "dayStadiumLevel");
 		Assert.Equal("main_menu", Engine.CurrentScene);
 		Assert.Equal(1, GlobalData.goals_1);
+	}
+
+	// The menu's shoot-out after a 1-0 friendly: its board starts at 0 0, kicks (a held touch, then
+	// its release) go on until a winner, and the menu comes back with its music.
+	[Fact]
+	public void MenuShootOutStartsAtNilAndEndsAtTheMenuWithMusic()
+	{
+		using var p = new PlayerConsole(Path.Combine(Path.GetTempPath(), "penalties-" + Guid.NewGuid().ToString("N")));
+		p.Start();
+		(GlobalData.goals_1, GlobalData.goals_2) = (1, 0);
+		Assert.Contains("== scene PenaltiesLevel", p.Execute("click PENALTIES"));
+		Assert.Contains("[label] 0\n[label] 0\n", p.Execute("screen"));
+		AudioSource music = GameObject.Find("MyUnitySingleton").GetComponent<AudioSource>();
+		Assert.False(music.isPlaying);
+		for (int i = 0; i < 40 && Engine.CurrentScene == "PenaltiesLevel"; i++) { p.Execute("touch 700 300 hold"); p.Execute("touch 700 300 release"); }
+		Assert.NotEqual(0, GlobalData.penalty_winner);
+		Assert.Equal("main_menu", Engine.CurrentScene);
+		Assert.True(music.isPlaying);
 	}
 }

@@ -91,6 +91,7 @@ public class MenuFlowTests
 		Assert.Contains("== scene match_preview", p.Execute("click boton_next"));
 		Assert.Contains("== scene tutorial", p.Execute("click boton_next"));
 		Assert.Contains("StadiumLevel", p.Execute("touch 480 320"));
+		Assert.DoesNotContain("Interstitial", p.Execute("key Escape")); // the full edition asks for no interstitial
 
 		Assert.EndsWith("StadiumLevel", Engine.CurrentScene);
 		Assert.Equal(teams[1].name, GlobalData.team1.name);
@@ -118,5 +119,22 @@ public class MenuFlowTests
 		Assert.Contains("== scene match_preview", p.Execute("click boton_next"));
 		Assert.Equal("newTactics/352", GlobalData.TacticTeam1);
 		Clean();
+	}
+
+	// Launches on one data folder: the third asks for a rating, its OK opens the store and saves
+	// the vote, so the sixth does not ask again.
+	[Fact]
+	public void RatingPromptOnTheThirdLaunchUntilVoted()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "menus-" + Guid.NewGuid().ToString("N"));
+		for (int n = 1; n <= 6; n++)
+		{
+			MainMenu.fistTime = true; // a new run of the game
+			using var p = new PlayerConsole(data);
+			p.Start();
+			Assert.Equal(n == 3, p.Execute("screen").Contains(LocaleManager.getLiteral("rate_itunes")));
+			if (n == 3) Assert.Contains("== opened " + GlobalData.getUrlCurrent(), p.Execute("click boton_cargar"));
+		}
+		Assert.Equal(1, PlayerPrefs.GetInt("GameVoted", 0));
 	}
 }

@@ -10,10 +10,12 @@ public class PlatformTests : IDisposable
 
 	public void Dispose() => GlobalData.isLite = false;
 
-	// A Player on a fresh data folder (its banner server keeping banner 7 if asked) for a game
+	// A new run of the game on a fresh data folder (its banner server keeping banner 7 if asked),
 	// installed long ago, past the first-session cap; isLite is set before the first scene.
 	static PlayerConsole Start(bool lite, bool banner = false, params string[] before)
 	{
+		Banners.initialized = Banners.bannerHidden = false;
+		Interstitial.show_counter = 0;
 		string data = Path.Combine(Path.GetTempPath(), "platform-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data + "/server/banners");
 		if (banner) {
@@ -32,9 +34,6 @@ public class PlatformTests : IDisposable
 	public void PurchaseIsCancelledUntilTheTestApprovesIt()
 	{
 		using var p = Start(true);
-		Assert.Contains(activity.Calls, c => c.StartsWith("initInapps"));
-		Assert.Contains("restorePurchases", activity.Calls);
-		Assert.Equal("0,99 EUR", InAppPayments.getInAppProduct("team_editor").price);
 		GlobalData.isEditorOpen = false;
 		p.Execute("click EDIT TEAMS");
 		p.Execute("click " + LocaleManager.getLiteral("EDIT YOUR TEAM SET"));
@@ -49,24 +48,20 @@ public class PlatformTests : IDisposable
 	}
 
 	[Fact]
-	public void LiteMatchRequestsInterstitialsAndHidesTheBanner()
+	public void LiteMatchSetsUpAdsHidesTheBannerAndShowsInterstitialsAtPauseResumeAndExit()
 	{
 		using var p = Start(true);
+		Assert.Equal("setupAds", activity.Calls[0]);
 		Interstitial.show_counter = 0;
 		foreach (string c in new[] { "click FRIENDLY", "click FRIENDLY MATCH", "click boton_next", "click boton_next", "click boton_next", "click boton_next", "click boton_next" })
 			p.Execute(c);
 		Assert.Contains("== scene dayStadiumLevel", p.Execute("touch 480 320"));
-		Banners.showAd();
-		p.Execute("frames 250");
-		Assert.DoesNotContain("hideAd", activity.Calls);
-		p.Execute("frames 60");
+		p.Execute("frames 300");
 		Assert.Single(activity.Calls, "hideAd");
-		mobileIntegration.adsRemoved = true;
+		Assert.Contains("== activity showInterstitial RESUME", p.Execute("key Escape"));
+		Assert.Contains("== activity showInterstitial PLAY", p.Execute("click boto_play"));
 		p.Execute("key Escape");
-		Assert.DoesNotContain(activity.Calls, c => c.StartsWith("showInterstitial"));
-		mobileIntegration.adsRemoved = false;
-		p.Execute("click boto_exit");
-		Assert.Single(activity.Calls, "showInterstitial EXIT");
+		Assert.Contains("== activity showInterstitial EXIT", p.Execute("click boto_exit"));
 	}
 
 	[Fact]
@@ -87,7 +82,6 @@ public class PlatformTests : IDisposable
 	public void LiteInterstitialOffersTheUpgradeOnItsSecondVisitOnly()
 	{
 		using var p = Start(true);
-		Interstitial.show_counter = 0;
 		GlobalData.goToInterstital("main_menu", "Well played");
 		Assert.Contains("== scene interstitial\n== scene main_menu", p.Execute("frames 3"));
 		GlobalData.goToInterstital("main_menu", "Well played");

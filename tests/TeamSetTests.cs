@@ -2,6 +2,7 @@
 // from the main menu on a fresh data folder with the Player's typed commands.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,8 +32,11 @@ public class TeamSetTests
 		Assert.NotEqual(kit, File.ReadAllBytes(Data("team_1")));
 		Assert.Contains("== scene select_team", p.Execute("click boton_next"));
 		Assert.Contains("[button] escut_1", p.Execute("screen"));
-		Team t = XMLParser.loadTeams()[1];
+		Team[] teams = XMLParser.loadTeams();
+		Assert.Equal(Enumerable.Range(0, 16), teams.Select(x => x.id));
+		Team t = teams[1];
 		Assert.Equal(("Olympians", "000000", true), (t.name, t.col_base, t.edited));
+		Assert.False(teams[2].edited);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
 	}
 

@@ -1,10 +1,11 @@
-// Where the match asks for an interstitial ad (created before its first show); Banners shows it only in the lite edition.
+// Where the match asks for an interstitial ad: created before its first show, only where Banners shows one (the lite
+// edition, ads not removed).
 public class InterstialManager {
 
 	public enum KeyPoint { RESUME, PLAY, EXIT }
 
 	public static void showInterstitial(KeyPoint point){
-		if(!Banners.isInterstitialReady()) Banners.setupInterstitial(point.ToString());
+		if(mobileIntegration.isLite && !mobileIntegration.adsRemoved && !Banners.isInterstitialReady()) Banners.setupInterstitial(point.ToString());
 		Banners.showInterstitial(point.ToString());
 	}
 }

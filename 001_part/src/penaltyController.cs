@@ -5,7 +5,8 @@ using UnityEngine;
 /// kick in turn, team 0 first in each pair. The player aims with the stick or where he touches
 /// (the middle of the screen is the middle of the goal) and holds fire to build the power, which
 /// is taken on release; on team 1's kicks his keeper dives to the side he aims at. Once the
-/// shoot-out is decided, penalty_winner is 1 when the player's side won, 2 otherwise.
+/// shoot-out is decided, penalty_winner is 1 when the player's side won, 2 otherwise, and the menu
+/// music plays again. The board shows the match's score; the menu's own shoot-out starts at 0 0.
 /// </summary>
 public class penaltyController : MonoBehaviour
 {
@@ -17,6 +18,10 @@ public class penaltyController : MonoBehaviour
 		GlobalData.resetPenaltyStats();
 		GlobalData.penalty_winner = 0;
 		GlobalData.penaltyForce = Vector3.zero;
+		if (GlobalData.state == GameState.Penalties) {
+			GlobalData.goals_1 = 0;
+			GlobalData.goals_2 = 0;
+		}
 		kicker = 0;
 		nextKick = Time.time + 1;
 	}
@@ -29,6 +34,7 @@ public class penaltyController : MonoBehaviour
 		}
 		if (GlobalData.penalty_winner != 0) {
 			enabled = false;
+			MyUnitySingleton.playMusic();
 			GlobalData.EndMatch();
 			return;
 		}

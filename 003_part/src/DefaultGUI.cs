@@ -96,6 +96,7 @@ public class DefaultGUI : MonoBehaviour
 
 	public void OnGUI()
 	{
+		GUI.skin = default_skin;
 		GUI.color = Color.white;
 		if (has_bg) GUI.DrawTexture(fullWindowRect, bgtex);
 		if (title != null && title != "")

@@ -125,7 +125,13 @@ public class GUIObject
 		GUI.color = c;
 		st.normal.background = old;
 		if (b) clicked = this;
-		return b || DefaultGUI.fire && DefaultGUI.selected == this && GUI.enabled;
+		// One fire press presses the selected button once, however often OnGUI runs in the frame.
+		if (!b && DefaultGUI.fire && DefaultGUI.selected == this && GUI.enabled)
+		{
+			DefaultGUI.fire = false;
+			b = true;
+		}
+		return b;
 	}
 
 	public void moveTo(float x, float y)

@@ -188,6 +188,8 @@ public class MainMenu : DefaultGUI
             numEx++;
             PlayerPrefs.SetInt("NumExecutions",numEx);
             PlayerPrefs.Save();
+            // Every third launch asks for a rating until the game has been voted.
+            if(numEx % 3 == 0 && PlayerPrefs.GetInt("GameVoted",0) == 0) votando = true;
             // The banner buttons are only created on the first menu load of a run, so they are
             // null on later loads.
             bot_banner_ok = new GUIObject("newGUI/boton_cargar",TextAnchor.MiddleRight,120,90); 
