@@ -99,6 +99,7 @@ public class MenuFlowTests
 		Assert.Equal("newTactics/442", GlobalData.TacticTeam0);
 		Assert.Equal("MEDIUM", GlobalData.Difficult);
 		Assert.Equal(("NORMAL", "touch", ""), (GlobalData.Control, GlobalData.controller_team1, GlobalData.controller_team2));
+		Assert.Contains("== scene main_menu", p.Execute("click boto_exit"));
 		Clean();
 	}
 
