@@ -65,4 +65,36 @@ public class MatchTests
 		Assert.Equal("main_menu", Engine.CurrentScene);
 		Assert.True(music.isPlaying);
 	}
+
+	// Sixty frames from the kick-off of a one-minute friendly with a shot held down: pad 1 alone, or
+	// a kids match with both players on touch (a finger on the right half). Returns the power bar's
+	// empty height.
+	static float HoldShotFromKickOff(string control, string team1, string team2)
+	{
+		Fresh();
+		GlobalData.state = GameState.FriendlyMatch;
+		(GlobalData.Control, GlobalData.controller_team1, GlobalData.controller_team2) = (control, team1, team2);
+		GlobalData.DurationMinutes = 1;
+		Engine.LoadScene("dayStadiumLevel");
+		Frames(1, "dayStadiumLevel");
+		float empty = GameObject.Find("Main Camera/energyBarMask").transform.localPosition.y;
+		Engine.SetButton("Joy0O", true);
+		Engine.Touch(700, 300, true);
+		Frames(60, "dayStadiumLevel");
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+		Assert.True(GlobalData.forceBall > 0);
+		return empty;
+	}
+
+	// The camera waits at the centre while the ball is still, and the power bar shows the charge.
+	[Fact]
+	public void ShotChargedAtTheKickOffFillsThePowerBar()
+	{
+		float empty = HoldShotFromKickOff("NORMAL", "pad1", string.Empty);
+		Assert.Equal(new Vector3(900, 500, 0), GameObject.Find("Main Camera").transform.position);
+		Assert.Equal(empty + GlobalData.forceBall * 54 / 30, GameObject.Find("Main Camera/energyBarMask").transform.localPosition.y);
+	}
+
+	[Fact]
+	public void KidsMatchWithASecondTouchPlayerChargesTheShot() => HoldShotFromKickOff("KIDS", "touch", "touch");
 }

@@ -78,9 +78,9 @@ public class AnimationController : MonoBehaviour
 	  
 	  GetComponent<Animation>().Play("idle");
 	  
-	  // Starts as RUNNING (1) while "idle" is playing. A first request for id 1 is therefore
-	  // ignored by the early return in each setState method.
-	  actualAnimation = RUNNING;
+	  // Starts with no state (-1) while "idle" is playing, so the first request of any id is
+	  // applied.
+	  actualAnimation = -1;
 	  previousAnimation = RUNNING;
 	  pos = transform.position;
 	}

@@ -119,6 +119,8 @@ public class Camera : MonoBehaviour {
 		// 0.4*100+0.6*50 = 70 units per second.
 		movement=Time.deltaTime*((speed*0.4f)+(lastSpeed*0.6f))*movement;
 		lastSpeed=speed;
+		// The bar follows the charged force on every frame, also when the camera stays put below.
+		processForceBar();
 		//Si el movimiento es muy pequeño, no dejamos que la camara se mueva. (ahorramos codigo y
 		//evitamos que la camara se mueva por intentar alcanzar una posicion que practicamente tiene).
 		if(movement.x<0.1f && movement.x>-0.1f && movement.z<0.1f && movement.z>-0.1f)
@@ -163,8 +165,5 @@ public class Camera : MonoBehaviour {
 		
 		//La camara pasa a estar en la posicion de movement. Y con esto conseguimos que la camara siga a la pelota
 		camera.transform.position=movement;
-		// This is skipped by the early return, so the bar only updates on frames where the camera
-		// moves.
-		processForceBar();
 	}
 }

@@ -1003,8 +1003,12 @@ public class Globals : MonoBehaviour {
                     }
                 }
                 // A touch second player shares the single on-screen joystick and the right-half
-                // shot area with player one.
-                setInputsPlayer2(joystick.position.x, -joystick.position.y, shot2);
+                // shot area with player one. Kids mode has no joystick: the direction is zero.
+                if (GlobalData.Control == "KIDS") {
+                    setInputsPlayer2(0, 0, shot2);
+                } else {
+                    setInputsPlayer2(joystick.position.x, -joystick.position.y, shot2);
+                }
             } else if (GlobalData.controller_team2.Equals("pad1")) {
                 shot2 = CustomInputManager.GetButton("O", 0);
                 setInputsPlayer2(CustomInputManager.GetAxis("X", 0), CustomInputManager.GetAxis("Y", 0), shot2);
