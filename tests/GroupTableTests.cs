@@ -43,4 +43,12 @@ public class GroupTableTests
 		Assert.Equal(new[] { 7, 7, 1, 1 }, g.equipos.Select(e => e.puntos));
 		Assert.Equal(new[] { 4, 5, 2, 1 }, g.equipos.Select(e => e.goles_favor));
 	}
+
+	[Fact]
+	public void TeamsLevelOnEverythingKeepTheirDrawOrder()
+	{
+		// Six goalless draws: all four have 3 points, no goals and no head-to-head win.
+		Grupo g = Play(new[] { 2, 0, 3, 1 }, new int[,] { { 0, 1, 0, 0 }, { 2, 3, 0, 0 }, { 0, 2, 0, 0 }, { 1, 3, 0, 0 }, { 0, 3, 0, 0 }, { 1, 2, 0, 0 } });
+		Assert.Equal(new[] { 2, 0, 3, 1 }, g.equipos.Select(e => e.id));
+	}
 }

@@ -118,7 +118,7 @@ public static class Banners
 	}
 	public static bool isInterstitialReady(string unit_id){
 		if(currentActivity != null) {
-			return 	currentActivity.Call<bool>("isInterstitialReady");
+			return 	currentActivity.Call<bool>("isInterstitialReady", unit_id);
 		}
 		return false;
 	}

@@ -110,7 +110,7 @@ public class Grupo {
 		}
 		
 		
-		return -1;
+		return 0;
 	}
 	
 	

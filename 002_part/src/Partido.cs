@@ -9,6 +9,8 @@ public class Partido {
 	public int goles2;
 	public int jugado;
 	public int ganador_penaltis;
+	// One generator for every match: generators made in the same clock tick would share a seed.
+	private static System.Random random = new System.Random();
 
 	public Partido ()
 	{
@@ -24,7 +26,7 @@ public class Partido {
 	/// picks a penalty winner, 1 or 2.
 	/// </summary>
 	public void playRandomMatch(int level1, int level2){
-		System.Random rnd = new System.Random();
+		System.Random rnd = random;
 		goles1 = rnd.Next((level1+1)*2);
 		goles2 = rnd.Next((level2+1)*2);
 		
