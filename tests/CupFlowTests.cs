@@ -54,6 +54,19 @@ public class CupFlowTests
 		Assert.Equal(File.ReadAllText(Application.persistentDataPath + "/countries.xml"), File.ReadAllText(Application.persistentDataPath + "/countries0.xml"));
 	}
 
+	// A team set of seventeen: the team left out of the draw is left off the group list.
+	[Fact]
+	public void TeamOutsideTheGroupsIsLeftOffTheGroupList()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "cup-" + Guid.NewGuid().ToString("N")), teams = data + "/countries.xml";
+		using (new PlayerConsole(data)) XMLParser.loadTeams();
+		string england = File.ReadAllLines(teams).Single(l => l.Contains("id=\"15\""));
+		File.WriteAllText(teams, File.ReadAllText(teams).Replace("</countries>", england.Replace("id=\"15\" name=\"England", "id=\"16\" name=\"Iceland") + "\n</countries>"));
+		using var p = Create(data);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+		Assert.Equal(17, XMLParser.loadTeams().Length);
+	}
+
 	[Fact]
 	public void GroupRoundIsPlayedAndPaged()
 	{

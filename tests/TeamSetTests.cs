@@ -75,4 +75,19 @@ public class TeamSetTests
 		Assert.Equal("Vikings", XMLParser.loadTeams()[5].name);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
 	}
+
+	// A listed set whose teams the server cannot send: the download goes back to the list.
+	[Fact]
+	public void FailedDownloadGoesBackToTheList()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "teamsets-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data + "/server/sets");
+		File.WriteAllText(data + "/server/sets/1.txt", "1,Ann,Nordic,2026-01-01T00:00:00,0");
+		using var p = new PlayerConsole(data);
+		p.Start();
+		p.Execute("click EDIT TEAMS");
+		Assert.Contains("[label] Nordic", p.Execute("click DOWNLOAD TEAM SETS") + p.Execute("screen"));
+		Assert.EndsWith("== scene custom_teams_list\n", p.Execute("click Download"));
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+	}
 }

@@ -123,6 +123,8 @@ public class CustomTeamDownload : DefaultGUI {
 		if (count=="0")
 		{
 			int ind = upload.text.IndexOf("\n");
+			// A failed request or a reply without the header line goes back to the list.
+			if (ind < 0) { goBack(); yield break; }
 			string first = upload.text.Substring(0,ind);
 			string second = upload.text.Substring(ind+1);
 			

@@ -230,6 +230,9 @@ public class CustomizeTeams : DefaultGUI
 	public override void
 	goBack()
 	{
+		// Back is blocked with the menu buttons while the popup or the upload is showing.
+		if (start_upload > 0)
+			return;
 		fireButtonAnim("prev",botPrev.rect);
 		jumpScene("main_menu");
 		GlobalData.state=GameState.MAINMENU;

@@ -124,9 +124,9 @@ public class FinalsGames : DefaultGUI
 
 		r1.xMin = r.xMin + 60 * xp;
 		r1.xMax = r.xMax;
-		// The second row sits 40 units below the first, scaled by xp.
-		r1.yMin = r1.yMin + 40 * xp;
-		r1.yMax = r1.yMax + 40 * xp;
+		// The second row sits 40 units below the first, scaled by yp.
+		r1.yMin = r1.yMin + 40 * yp;
+		r1.yMax = r1.yMax + 40 * yp;
 		guiteamsgames [p.equipo2].moveToTop (r.xMin - (shrink-10) * xp, r1.yMin - shrink * yp);
 		guiteamsgames [p.equipo2].drawShrink (45);	
 		GUI.Label (r1, LocaleManager.getLiteral (teams [p.equipo2].name), GlobalData.currenteurocup.equipo!=p.equipo2?"leftlabelblack":"leftlabelwhite");

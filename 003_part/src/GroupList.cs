@@ -110,10 +110,11 @@ public class GroupList : DefaultGUI
 			GUI.Label(tit[j],LocaleManager.getLiteral("Group_n","group",""+grnames[j]),"leftlabelwhite");	
 		}
 		
-		// Every loaded team is drawn, so this expects each team to sit in a group; a team with no
-		// group leaves its names entry null.
+		// Every team placed in a group is drawn; a loaded team with no group has no names entry
+		// and is skipped.
 		for (j=0;j<teams.Length;j++)
 		{
+			if (names[j] == null) continue;
 			guiteams[j].drawShrink(shrink);
 			names[j].drawlabel();	
 		}
