@@ -69,19 +69,19 @@ public class Camera : MonoBehaviour {
 	private Vector3 calculePlayerOffset()
 	{
 		auxiliar=ball[0].transform.position-arrow.transform.position;
-		float angle=auxiliar.magnitude;
+		float distance=auxiliar.magnitude;
 
 		// Returns zero when the ball is more than 100 away from the arrow, or too close to divide
 		// by. Otherwise the result points opposite the arrow's facing and shrinks with distance:
 		// distance 20 gives 2000/20 = 100 units.
-		if(Math.Abs(angle)>100 || Math.Abs(angle)<0.001f)
+		if(Math.Abs(distance)>100 || Math.Abs(distance)<0.001f)
 		{
 			auxiliar.x=0;
 			auxiliar.z=0;
 			auxiliar.y=0;
 			return auxiliar;
 		}
-		auxiliar=(arrow.transform.forward.normalized)*(-2000)/angle;
+		auxiliar=(arrow.transform.forward.normalized)*(-2000)/distance;
 		return auxiliar;
 	}
 	

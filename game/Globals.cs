@@ -121,7 +121,7 @@ public class Globals : MonoBehaviour {
 	//in-game HUD
 	private Texture2D marcador;
 	private Rect rect_marcador;
-	private GUIStyle buttonstyle;
+	private GUIStyle marcadorStyle;
 	
 	private string minutes;
 	private Rect rect_minutes;
@@ -236,7 +236,7 @@ public class Globals : MonoBehaviour {
             // seconds.
             int timeForMatch = getMatchTime() / 1000;
 
-            GUI.Label(rect_marcador, string.Empty, buttonstyle);
+            GUI.Label(rect_marcador, string.Empty, marcadorStyle);
             GUI.Label(localFlagRect, string.Empty, localFlagStyle);
             GUI.Label(visitorFlagRect, string.Empty, visitorFlagStyle);
 
@@ -630,8 +630,8 @@ public class Globals : MonoBehaviour {
         string[] iconMessages = { "icon_corner", "icon_falta", "icon_fuerajuego", "icon_redcard", "icon_yellowcard" };
         dictionary = new Dictionary<string, Texture2D>();
         for (int i = 0; i < iconMessages.Length; i += 1) {
-            Texture2D text = Resources.Load("strikerGui/strikerHUD/" + iconMessages[i], typeof(Texture2D)) as Texture2D;
-            dictionary.Add(iconMessages[i], text);
+            Texture2D icon = Resources.Load("strikerGui/strikerHUD/" + iconMessages[i], typeof(Texture2D)) as Texture2D;
+            dictionary.Add(iconMessages[i], icon);
         }
         hudNotificationsStyle = new GUIStyle();
         hudNotificationsRect = new Rect(Screen.width - Screen.width * 0.1f - 4 * Screen.height * 0.01f - Screen.width * 0.1f * 199f / 136f, Screen.height * 0.01f, Screen.width * 0.1f * 199f / 136f, Screen.width * 0.1f * 199f / 136f);
@@ -641,22 +641,22 @@ public class Globals : MonoBehaviour {
         marcador = Resources.Load("strikerGui/strikerHUD/marcador_simulador", typeof(Texture2D)) as Texture2D;
         Texture2D escutLocal = GlobalData.team1.getEscut();
         Texture2D escutVisitant = GlobalData.team2.getEscut();
-        buttonstyle = new GUIStyle();
+        marcadorStyle = new GUIStyle();
 
         localFlagStyle = new GUIStyle();
         visitorFlagStyle = new GUIStyle();
 
 
         // OUYA insets the scoreboard by 3% of the height, presumably for TV overscan.
-        float zero = 0f;
+        float marginOUYA = 0f;
 
         if (GlobalData.isOUYA) {
-            zero = Screen.height * 0.03f;
+            marginOUYA = Screen.height * 0.03f;
         }
 
         // The scoreboard takes 52% of the screen width, and its height keeps the texture's aspect
         // ratio. The inner rects are laid out in a 620 × 50 reference grid of that texture.
-        rect_marcador = new Rect(0.02f * Screen.width + zero, 0.03f * Screen.height + zero, Screen.width * 0.52f, Screen.width * 0.52f * marcador.height / marcador.width);
+        rect_marcador = new Rect(0.02f * Screen.width + marginOUYA, 0.03f * Screen.height + marginOUYA, Screen.width * 0.52f, Screen.width * 0.52f * marcador.height / marcador.width);
 
         localNameRect = new Rect((rect_marcador.x + rect_marcador.width * 90f / 620f), (rect_marcador.y + rect_marcador.height * 13f / 50f), rect_marcador.width * 150f / 620f, rect_marcador.height * 24f / 50f);
         localFlagRect = new Rect((rect_marcador.x + rect_marcador.width * 215 / 620f), (rect_marcador.y + rect_marcador.height * 13f / 50f), rect_marcador.height * 24f / 50f, rect_marcador.height * 24f / 50f);
@@ -671,7 +671,7 @@ public class Globals : MonoBehaviour {
         rect_two_points = new Rect((rect_marcador.x + rect_marcador.width * dif / 620f) + rect_marcador.width * 90f / 620f, (rect_marcador.y + rect_marcador.height * 13f / 50f), rect_marcador.width * 10f / 620f, rect_marcador.height * 24f / 50f);
         rect_seconds = new Rect((rect_marcador.x + rect_marcador.width * dif / 620f) + rect_marcador.width * 100f / 620f, (rect_marcador.y + rect_marcador.height * 13f / 50f), rect_marcador.width * 90f / 620f, rect_marcador.height * 24f / 50f);
 
-        buttonstyle.normal.background = marcador;
+        marcadorStyle.normal.background = marcador;
 
 
         localFlagStyle.normal.background = escutLocal;
@@ -774,7 +774,7 @@ public class Globals : MonoBehaviour {
                     
 
                     if (GlobalData.team1.name.Equals("France")|| GlobalData.team1.name.Equals("England")) {
-                        auxPersonalizerScript.nigger = (int)(UnityEngine.Random.value * 100) % 2 == 0;
+                        auxPersonalizerScript.darkSkin = (int)(UnityEngine.Random.value * 100) % 2 == 0;
                     }
                 } else {
                     team1Richard[i1] = (GameObject)Instantiate(tallMidLittle[0], Vector3.zero, Quaternion.identity);
@@ -784,7 +784,7 @@ public class Globals : MonoBehaviour {
                     auxPersonalizerScript.teamTexture = 1;
 
                     if (GlobalData.team2.name.Equals("France") || GlobalData.team2.name.Equals("England")) {
-                        auxPersonalizerScript.nigger = (int)(UnityEngine.Random.value * 100) % 2 == 0;
+                        auxPersonalizerScript.darkSkin = (int)(UnityEngine.Random.value * 100) % 2 == 0;
                     }
                 }
             }

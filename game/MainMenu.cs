@@ -91,12 +91,12 @@ public class MainMenu : DefaultGUI
             es_AS = esAS();
             if (es_AS)
             {
-                float aspect = Screen.width;
+                float w = Screen.width;
                 // The height follows the texture's aspect ratio at full screen width, and vertpos
                 // centres it vertically. For a 1280-wide screen and a 512x256 texture, h is 640.
-                float h = aspect * asTexture.height / asTexture.width;
+                float h = w * asTexture.height / asTexture.width;
                 float vertpos = (Screen.height -h) / 2;
-                asRect = new Rect(0,vertpos,aspect,h);
+                asRect = new Rect(0,vertpos,w,h);
             }
         }
         banda = new GUIObject("newGUI/pastilla_tria_camisetas",TextAnchor.MiddleCenter,0,0);

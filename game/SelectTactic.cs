@@ -39,15 +39,15 @@ public class SelectTactic : DefaultGUI
 		botons = new GUIObject[tactics.Length];
 		// Button origin in design units, because GUIObject multiplies positions by xp and yp
 		// again.
-		float a = box.rect.xMin / xp + 76;
-		float b = box.rect.yMin / yp + 54;
+		float x = box.rect.xMin / xp + 76;
+		float y = box.rect.yMin / yp + 54;
 		buttons.Add(botNext);
 		int i = 0;
 		i = 0;
 		while (i < tactics.Length)
 		{
 			// Buttons are stacked 50 design units apart.
-			botons[i] = new GUIObject(LocaleManager.getLiteral(tactics[i].name), TextAnchor.UpperLeft, a, b + i * 50, default_skin.GetStyle("buttontactic"));
+			botons[i] = new GUIObject(LocaleManager.getLiteral(tactics[i].name), TextAnchor.UpperLeft, x, y + i * 50, default_skin.GetStyle("buttontactic"));
 			buttons.Add(botons[i]);
 			i += 1;
 		}
@@ -103,8 +103,8 @@ public class SelectTactic : DefaultGUI
 			float x = ((float)0 + (float)tactics[sel_tactic].positionsx[i]) / 14f * 252 * xp;
 			// y is flipped so 15 lands at the top of the pitch and 0 at the bottom; for example y
 			// = 5 is 10/15 of the map height down.
-			float num = (15 - ((float)0 + (float)tactics[sel_tactic].positionsy[i])) / 15f * map.rect.height;
-			pin.moveToTop(x + map.rect.xMin + 23 * xp, num + map.rect.yMin);
+			float y = (15 - ((float)0 + (float)tactics[sel_tactic].positionsy[i])) / 15f * map.rect.height;
+			pin.moveToTop(x + map.rect.xMin + 23 * xp, y + map.rect.yMin);
 			pin.draw();
 			i += 1;
 		}

@@ -51,9 +51,9 @@ public class SelectTeam : DefaultGUI
 		sel.st.padding.left = (int)(28 * xp);
 		bar = new GUIObject("newGUI/menu_banderes", TextAnchor.LowerCenter, 0, 48, null);
 		// Map top is centred in the height left above the bar, then raised 220 units.
-		float num = (finalh - 54 - bar.tx.height) / 2;
-		num -= 220;
-		map = new GUIObject("newGUI/mapa_europa", TextAnchor.UpperLeft, 0, num, null);
+		float map_y = (finalh - 54 - bar.tx.height) / 2;
+		map_y -= 220;
+		map = new GUIObject("newGUI/mapa_europa", TextAnchor.UpperLeft, 0, map_y, null);
 		efe = new GUIObject("newGUI/efecte_bandera", TextAnchor.LowerCenter, 0, 6, null);
 		chincheta = new GUIObject("newGUI/chincheta", TextAnchor.UpperLeft, 0, 0, null);
 		player = new GUIObject(TextAnchor.UpperRight, 40, -90, 300, 600, false);

@@ -7,7 +7,7 @@ using UnityEngine;
 public class personalizer : MonoBehaviour
 {
 	public Material[] hairMaterial;
-	public bool nigger;
+	public bool darkSkin;
 	public int teamTexture;
 	public bool doautotexture = true;
 	private static string[] hairNames = new string[] {"hair0" , "hair1" , "hair2", 
@@ -39,7 +39,7 @@ public class personalizer : MonoBehaviour
 		// Random.value*100 gives 0..100, and %9 maps that to 0..8. For example, 100 maps to 1.
 		int hairRandom = (int)(Random.value*100)%9;
 		// When this flag is set, 3 becomes 4 and 5 becomes 6.
-		if (nigger)
+		if (darkSkin)
 		{
 			switch (hairRandom)
 			{
@@ -61,7 +61,7 @@ public class personalizer : MonoBehaviour
 	{
 		// Gives an index from 0 to 4. When the flag is set, 1 becomes 2 and 3 becomes 4.
 		int hairMaterialRandom = (int)(Random.value*100)%5;
-		if (nigger)
+		if (darkSkin)
 		{
 			if (hairMaterialRandom == 1 || hairMaterialRandom == 3)
 			{
