@@ -170,7 +170,7 @@ public class AnimationController : MonoBehaviour
 			break;
 		case KEEPER_SHOOTING:
 			GetComponent<Animation>().Stop();
-		    audioController.playAnimation (0);
+		    audioController.playAnimation (AudioController.KICK);
 			GetComponent<Animation>().CrossFade("gkIdle");
 			GetComponent<Animation>().CrossFadeQueued("gkIdleKick",0.3f,QueueMode.PlayNow);
 			break;
@@ -246,7 +246,7 @@ public class AnimationController : MonoBehaviour
 			GetComponent<Animation>().CrossFadeQueued("headShot",0.3f,QueueMode.PlayNow);
 			break;
 		case SHOOTING:
-			audioController.playAnimation (0);
+			audioController.playAnimation (AudioController.KICK);
 			GetComponent<Animation>().Stop();
 			// This must run before actualAnimation is overwritten at the end of the method. A shot
 			// taken while running uses "runshot", any other shot uses "idleshot".
@@ -262,7 +262,7 @@ public class AnimationController : MonoBehaviour
 			GetComponent<Animation>().Stop();
 			GetComponent<Animation>().CrossFade("idle");
 			GetComponent<Animation>().CrossFadeQueued("tackle",0.3f,QueueMode.PlayNow);
-			audioController.playAnimation (3);
+			audioController.playAnimation (AudioController.TACKLE);
 			break;
 		case CELEBRATION:
 			if((int)(Random.value*100)%2==0)
@@ -271,7 +271,7 @@ public class AnimationController : MonoBehaviour
 				GetComponent<Animation>().CrossFade("scorerCelebration");
 			break;
 		case ONFLOOR:
-			audioController.playAnimation (2);
+			audioController.playAnimation (AudioController.FALL);
 			GetComponent<Animation>().Stop();
 			GetComponent<Animation>().CrossFade("idle");
 

@@ -128,7 +128,7 @@ public class FinalsGames : DefaultGUI
 		r1.yMin = r1.yMin + 40 * yp;
 		r1.yMax = r1.yMax + 40 * yp;
 		guiteamsgames [p.equipo2].moveToTop (r.xMin - (shrink-10) * xp, r1.yMin - shrink * yp);
-		guiteamsgames [p.equipo2].drawShrink (45);	
+		guiteamsgames [p.equipo2].drawShrink (shrink);	
 		GUI.Label (r1, LocaleManager.getLiteral (teams [p.equipo2].name), GlobalData.currenteurocup.equipo!=p.equipo2?"leftlabelblack":"leftlabelwhite");
 		r1.xMin = r.xMin + 275 * xp;
 		GUI.Label (r1, string.Empty + (p.jugado != 1 ? "-" : p.goles2.ToString()), GlobalData.currenteurocup.equipo!=p.equipo2?"leftlabelblack":"leftlabelwhite");

@@ -1074,8 +1074,8 @@ public class Globals : MonoBehaviour {
         switch (state) {
             case GAME_GOAL:
 
-                audioController.playAnimation(1);//crowdCheering
-                audioController.playAnimation(6);//yeah
+                audioController.playAnimation(AudioController.WHISTLE);//crowdCheering
+                audioController.playAnimation(AudioController.GOAL);//yeah
                 goal.GetComponent<Renderer>().enabled = true;
                 goal.GetComponent<Animation>().Stop();
                 goal.GetComponent<Animation>().Play();
@@ -1092,18 +1092,18 @@ public class Globals : MonoBehaviour {
             case GAME_THROWIN:
             case GAME_GOALKICK:
             case GAME_CORNER:
-                audioController.playAnimation(1);//crowdCheering
+                audioController.playAnimation(AudioController.WHISTLE);//crowdCheering
                 break;
             case GAME_FAULT:
-                audioController.playAnimation(7);//stadiumPenalty
-                audioController.playAnimation(1);//crowdCheering
+                audioController.playAnimation(AudioController.BUUUH);//stadiumPenalty
+                audioController.playAnimation(AudioController.WHISTLE);//crowdCheering
                 break;
             case GAME_END:
             // Both half time and full time set the second half. The clock display then caps at
             // 90:00 instead of 45:00.
             case GAME_HALFTIME:
                 current_half = 1;
-                audioController.playAnimation(5);//greet
+                audioController.playAnimation(AudioController.WHISTLE3);//greet
                 break;
         }
 
