@@ -25,7 +25,7 @@ public class Champions : DefaultGUI {
 			{
 				Transform ch = goArray[j].transform.GetChild(i);
 				if (ch.name=="player_normal_mesh")
-				ch.GetComponent<Renderer>().material.mainTexture = (Texture)teams[GlobalData.currenteurocup.equipo].getTexture();
+				ch.GetComponent<Renderer>().material.mainTexture = teams[GlobalData.currenteurocup.equipo].getTexture();
 			}
 		}
 		

@@ -49,7 +49,7 @@ public class CustomTeamsList : DefaultGUI {
 	public override void CustomUpdate() {
 		if (Input.GetMouseButtonDown (0)) {
 			scrollingY = true;
-			scrollStartY = Input.mousePosition.y - (float)scrollPositionY.y;
+			scrollStartY = Input.mousePosition.y - scrollPositionY.y;
 			startScrollPosition = scrollPositionY.y;
 		}
 		float tcy;

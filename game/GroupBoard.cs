@@ -45,9 +45,9 @@ public class GroupBoard : DefaultGUI
 		// be valid indices into it.
 		teams = XMLParser.loadTeams(""+GlobalData.currenteurocup.id);
 		
-		bg = new GUIObject("newGUI/fondo_grupos",TextAnchor.UpperCenter,(float)0,(float)0, null);
-		box1 = new GUIObject("newGUI/pastilla_partidos",TextAnchor.UpperCenter,(float)-20,(float)-80, null);
-		box2 = new GUIObject("newGUI/pastilla_results",TextAnchor.UpperCenter,(float)0,(float)180, null);
+		bg = new GUIObject("newGUI/fondo_grupos",TextAnchor.UpperCenter,0,0, null);
+		box1 = new GUIObject("newGUI/pastilla_partidos",TextAnchor.UpperCenter,-20,-80, null);
+		box2 = new GUIObject("newGUI/pastilla_results",TextAnchor.UpperCenter,0,180, null);
 		
 		tit1 = new Rect(box1.rect.xMin+colspos[0]*xp,box1.rect.yMin+4*yp,310*xp,40*yp);
 		tit2 = new Rect(box2.rect.xMin+20*xp,box2.rect.yMin+4*yp,310*xp,40*yp);
@@ -62,18 +62,18 @@ public class GroupBoard : DefaultGUI
 			// reads equipos in stored order.
 			GlobalData.currenteurocup.fases[0].grupos[i].SortTeams();
 			rows[i] = new Rect(box1.rect.xMin+colspos[0]*xp,box1.rect.yMin+60*yp+i*45*yp,310*xp,40*yp);
-			bolas[i] = new GUIObject("newGUI/bola_blanca",TextAnchor.UpperCenter,(float)(-40+20*i),(float)75, null);
+			bolas[i] = new GUIObject("newGUI/bola_blanca",TextAnchor.UpperCenter,-40+20*i,75, null);
 			bolas[i].loadTexture2("newGUI/bola_roja");
 		}
 		
-		bprev = new GUIObject("newGUI/boton_previous_petit",TextAnchor.UpperCenter,(float)-80,(float)75, null);
-		bnext = new GUIObject("newGUI/boton_next_petit",TextAnchor.UpperCenter,(float)60,(float)75, null);
+		bprev = new GUIObject("newGUI/boton_previous_petit",TextAnchor.UpperCenter,-80,75, null);
+		bnext = new GUIObject("newGUI/boton_next_petit",TextAnchor.UpperCenter,60,75, null);
 		guiteams = new GUIObject[teams.Length];
 		guiteamsgames = new GUIObject[teams.Length];
 		for (i=0;i<teams.Length;i++)
 		{
-			guiteams[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, (float)0, (float)0, null);
-			guiteamsgames[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, (float)0, (float)0, null);
+			guiteams[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, 0, 0, null);
+			guiteamsgames[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, 0, 0, null);
 		}
 		
 		int t1, t2;

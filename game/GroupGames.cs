@@ -43,11 +43,11 @@ public class GroupGames : DefaultGUI
 		box = new GUIObject[3];
 		tit = new Rect[3];
 		games = new Rect[6];
-		bg = new GUIObject("newGUI/fondo_grupos",TextAnchor.UpperCenter,(float)0,(float)0, null);
+		bg = new GUIObject("newGUI/fondo_grupos",TextAnchor.UpperCenter,0,0, null);
 		for (i=0;i<3;i++)
 		{
 			// Three result boxes spaced 150 units apart vertically, at -150, 0 and 150.
-			box[i] = new GUIObject("newGUI/pastilla_results",TextAnchor.UpperCenter,(float)0,(float)(-150+150*i), null);
+			box[i] = new GUIObject("newGUI/pastilla_results",TextAnchor.UpperCenter,0,-150+150*i, null);
 			tit[i] = new Rect(box[i].rect.xMin+20*xp,box[i].rect.yMin+4*yp,310*xp,40*yp);
 			for (j=0;j<2;j++)
 			{
@@ -58,7 +58,7 @@ public class GroupGames : DefaultGUI
 
 		guiteamsgames = new GUIObject[teams.Length];
 		for (i=0;i<teams.Length;i++)
-			guiteamsgames[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, (float)0, (float)0, null);
+			guiteamsgames[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, 0, 0, null);
 		
 		title = LocaleManager.getLiteral("Groups Games");
 		

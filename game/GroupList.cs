@@ -30,14 +30,14 @@ public class GroupList : DefaultGUI
 			GlobalData.setCompetitionRandom(false);
 		}
 		
-		bg = new GUIObject("newGUI/fondo_grupos",TextAnchor.UpperCenter,(float)0,(float)0, null);
+		bg = new GUIObject("newGUI/fondo_grupos",TextAnchor.UpperCenter,0,0, null);
 		box = new GUIObject[4];
 		tit = new Rect[4];
 		for (i=0;i<4;i++)
 		{
 			// Two by two grid: columns 350 units apart, rows 240 apart, the lower row shifted 25
 			// right. Group 3 is at x 155, y 140.
-			float x = (float)((i%2)*350)-220+25*Mathf.Floor(i/2);
+			float x = (i%2)*350-220+25*Mathf.Floor(i/2);
 			float y = Mathf.Floor(i/2)*240-100;
 			box[i] = new GUIObject("newGUI/pastilla_group",TextAnchor.UpperCenter,x,y, null);
 			tit[i] = new Rect(box[i].rect.xMin+10*xp,box[i].rect.yMin+5*yp,310*xp,40*yp);
@@ -45,7 +45,7 @@ public class GroupList : DefaultGUI
 		guiteams = new GUIObject[teams.Length];
 		names = new GUIObject[teams.Length];
 		for (i=0;i<teams.Length;i++)
-			guiteams[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, (float)0, (float)0, null);
+			guiteams[i] = new GUIObject(teams[i].getEscut(), TextAnchor.UpperLeft, 0, 0, null);
 		
 		int id;
 		for (i=0;i<4;i++)
@@ -56,7 +56,7 @@ public class GroupList : DefaultGUI
 				guiteams[id].moveToTop(box[i].rect.xMin-(shrink-20)*xp,box[i].rect.yMin+j*36*yp-(shrink-54)*yp);
 				// Names are placed in design units (divided by xp, yp), with the player's team
 				// highlighted in white.
-				names[id] = new GUIObject(LocaleManager.getLiteral(teams[id].name), TextAnchor.UpperLeft, (float)box[i].rect.xMin/xp+60, box[i].rect.yMin/yp+j*36+50, default_skin.GetStyle(id!=GlobalData.currenteurocup.equipo?"leftlabelblack":"leftlabelwhite"));
+				names[id] = new GUIObject(LocaleManager.getLiteral(teams[id].name), TextAnchor.UpperLeft, box[i].rect.xMin/xp+60, box[i].rect.yMin/yp+j*36+50, default_skin.GetStyle(id!=GlobalData.currenteurocup.equipo?"leftlabelblack":"leftlabelwhite"));
 			}
 		}
 

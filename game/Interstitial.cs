@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -66,7 +65,7 @@ public class Interstitial : DefaultGUI
 		// in CustomGUI.
 		if (GlobalData.interstitialMsg != string.Empty)
 		{
-			GlobalData.interstitialMsg = RuntimeServices.op_Addition(GlobalData.interstitialMsg, "\n");
+			GlobalData.interstitialMsg += "\n";
 		}
 		// The counter is static, so it counts the visits of the run; the pre-increment makes the
 		// first visit 1; the offer shows only when the count is 2, 5, 8 and so on, and every other
@@ -118,7 +117,7 @@ public class Interstitial : DefaultGUI
 			fireButtonAnim("buy", bot_buy.rect);
 			GlobalData.goToAppStore();
 		}
-		drawText(bg.rect.xMin + 60f * DefaultGUI.xp, bg.rect.yMin + 40f * DefaultGUI.yp, 700f * DefaultGUI.xp, 300f * DefaultGUI.yp, RuntimeServices.op_Addition(GlobalData.interstitialMsg, LocaleManager.getLiteral("UPGRADE GAME")), Color.red, TextAnchor.UpperLeft);
+		drawText(bg.rect.xMin + 60f * DefaultGUI.xp, bg.rect.yMin + 40f * DefaultGUI.yp, 700f * DefaultGUI.xp, 300f * DefaultGUI.yp, GlobalData.interstitialMsg + LocaleManager.getLiteral("UPGRADE GAME"), Color.red, TextAnchor.UpperLeft);
 		drawText(bg.rect.xMin + 60f * DefaultGUI.xp, bg.rect.yMin + 100f * DefaultGUI.yp, 700f * DefaultGUI.xp, 300f * DefaultGUI.yp, LocaleManager.getLiteral("UPGRADE GAME FEATURES"), Color.black, TextAnchor.UpperLeft);
 	}
 

@@ -59,37 +59,37 @@ public class SelectController : DefaultGUI
 		}
 		// Both controller fields were cleared above, so these placement branches only move a
 		// button if something sets a controller in between.
-		if ((string)GlobalData.controller_team1 == "touch")
+		if (GlobalData.controller_team1 == "touch")
 		{
 			button_tactile.rect.x = box.rect.x + box.rect.width * 0.5f - button_tactile.rect.width * 0.5f;
 		}
 		else
 		{
-			if ((string)GlobalData.controller_team1 == "pad1")
+			if (GlobalData.controller_team1 == "pad1")
 			{
 				button_pad1.rect.x = box.rect.x + box.rect.width * 0.5f - button_pad1.rect.width * 0.5f;
 			}
 			else
 			{
-				if ((string)GlobalData.controller_team1 == "pad2")
+				if (GlobalData.controller_team1 == "pad2")
 				{
 					button_pad2.rect.x = box.rect.x + box.rect.width * 0.5f - button_pad2.rect.width * 0.5f;
 				}
 			}
 		}
-		if ((string)GlobalData.controller_team2 == "touch")
+		if (GlobalData.controller_team2 == "touch")
 		{
 			button_tactile.rect.x = box2.rect.x + box2.rect.width * 0.5f - button_tactile.rect.width * 0.5f;
 		}
 		else
 		{
-			if ((string)GlobalData.controller_team2 == "pad1")
+			if (GlobalData.controller_team2 == "pad1")
 			{
 				button_pad1.rect.x = box2.rect.x + box2.rect.width * 0.5f - button_pad1.rect.width * 0.5f;
 			}
 			else
 			{
-				if ((string)GlobalData.controller_team2 == "pad2")
+				if (GlobalData.controller_team2 == "pad2")
 				{
 					button_pad2.rect.x = box2.rect.x + box2.rect.width * 0.5f - button_pad2.rect.width * 0.5f;
 				}
@@ -160,7 +160,7 @@ public class SelectController : DefaultGUI
 		GUI.Label(rtit1, LocaleManager.getLiteral("Team 1"));
 		GUI.Label(rtit2, LocaleManager.getLiteral("Team 2"));
 		// Touch is offered only off the consoles, where a screen tap is possible.
-		if (!GlobalData.isOUYA && !(bool)mobileIntegration.isAmazonConsole())
+		if (!GlobalData.isOUYA && !mobileIntegration.isAmazonConsole())
 		{
 			GUI.color = rbgcol;
 			GUI.DrawTexture(rbg1, rbgtex, ScaleMode.StretchToFill);
@@ -169,28 +169,28 @@ public class SelectController : DefaultGUI
 			{
 				// A tap first frees touch from whichever team holds it; only when free does it go
 				// to team 1, then to team 2, and team 2 only in a friendly.
-				if ((string)GlobalData.controller_team1 == "touch")
+				if (GlobalData.controller_team1 == "touch")
 				{
 					GlobalData.controller_team1 = string.Empty;
 					button_tactile.rect.x = Screen.width * 0.5f - button_tactile.rect.width * 0.5f;
 				}
 				else
 				{
-					if ((string)GlobalData.controller_team2 == "touch")
+					if (GlobalData.controller_team2 == "touch")
 					{
 						GlobalData.controller_team2 = string.Empty;
 						button_tactile.rect.x = Screen.width * 0.5f - button_tactile.rect.width * 0.5f;
 					}
 					else
 					{
-						if ((string)GlobalData.controller_team1 == string.Empty)
+						if (GlobalData.controller_team1 == string.Empty)
 						{
 							GlobalData.controller_team1 = "touch";
 							button_tactile.rect.x = box.rect.x + box.rect.width * 0.5f - button_tactile.rect.width * 0.5f;
 						}
 						else
 						{
-							if ((string)GlobalData.controller_team2 == string.Empty && GlobalData.state == GameState.Friendly_selectteam1)
+							if (GlobalData.controller_team2 == string.Empty && GlobalData.state == GameState.Friendly_selectteam1)
 							{
 								GlobalData.controller_team2 = "touch";
 								button_tactile.rect.x = box2.rect.x + box2.rect.width * 0.5f - button_tactile.rect.width * 0.5f;
@@ -207,7 +207,7 @@ public class SelectController : DefaultGUI
 			// middle to team 1 if team 1 is free. Values between -0.4 and 0.4 count as rest.
 			if (!(CustomInputManager.GetAxis("X", 0) >= -0.4f))
 			{
-				if ((string)GlobalData.controller_team2 == "pad1")
+				if (GlobalData.controller_team2 == "pad1")
 				{
 					GlobalData.controller_team2 = string.Empty;
 					button_pad1.rect.x = Screen.width * 0.5f - button_pad1.rect.width * 0.5f;
@@ -215,7 +215,7 @@ public class SelectController : DefaultGUI
 				}
 				else
 				{
-					if ((string)GlobalData.controller_team1 == string.Empty)
+					if (GlobalData.controller_team1 == string.Empty)
 					{
 						GlobalData.controller_team1 = "pad1";
 						button_pad1.rect.x = box.rect.x + box.rect.width * 0.5f - button_pad1.rect.width * 0.5f;
@@ -229,7 +229,7 @@ public class SelectController : DefaultGUI
 				// when team 2 is free and this is a friendly.
 				if (!(CustomInputManager.GetAxis("X", 0) <= 0.4f))
 				{
-					if ((string)GlobalData.controller_team1 == "pad1")
+					if (GlobalData.controller_team1 == "pad1")
 					{
 						GlobalData.controller_team1 = string.Empty;
 						button_pad1.rect.x = Screen.width * 0.5f - button_pad1.rect.width * 0.5f;
@@ -237,7 +237,7 @@ public class SelectController : DefaultGUI
 					}
 					else
 					{
-						if ((string)GlobalData.controller_team2 == string.Empty && GlobalData.state == GameState.Friendly_selectteam1)
+						if (GlobalData.controller_team2 == string.Empty && GlobalData.state == GameState.Friendly_selectteam1)
 						{
 							GlobalData.controller_team2 = "pad1";
 							button_pad1.rect.x = box2.rect.x + box2.rect.width * 0.5f - button_pad1.rect.width * 0.5f;
@@ -249,7 +249,7 @@ public class SelectController : DefaultGUI
 			// Same stepping for the second pad, read from stick index 1.
 			if (!(CustomInputManager.GetAxis("X", 1) >= -0.4f))
 			{
-				if ((string)GlobalData.controller_team2 == "pad2")
+				if (GlobalData.controller_team2 == "pad2")
 				{
 					GlobalData.controller_team2 = string.Empty;
 					button_pad2.rect.x = Screen.width * 0.5f - button_pad2.rect.width * 0.5f;
@@ -257,7 +257,7 @@ public class SelectController : DefaultGUI
 				}
 				else
 				{
-					if ((string)GlobalData.controller_team1 == string.Empty)
+					if (GlobalData.controller_team1 == string.Empty)
 					{
 						GlobalData.controller_team1 = "pad2";
 						button_pad2.rect.x = box.rect.x + box.rect.width * 0.5f - button_pad2.rect.width * 0.5f;
@@ -269,7 +269,7 @@ public class SelectController : DefaultGUI
 			{
 				if (!(CustomInputManager.GetAxis("X", 1) <= 0.4f))
 				{
-					if ((string)GlobalData.controller_team1 == "pad2")
+					if (GlobalData.controller_team1 == "pad2")
 					{
 						GlobalData.controller_team1 = string.Empty;
 						button_pad2.rect.x = Screen.width * 0.5f - button_pad2.rect.width * 0.5f;
@@ -277,7 +277,7 @@ public class SelectController : DefaultGUI
 					}
 					else
 					{
-						if ((string)GlobalData.controller_team2 == string.Empty && GlobalData.state == GameState.Friendly_selectteam1)
+						if (GlobalData.controller_team2 == string.Empty && GlobalData.state == GameState.Friendly_selectteam1)
 						{
 							GlobalData.controller_team2 = "pad2";
 							button_pad2.rect.x = box2.rect.x + box2.rect.width * 0.5f - button_pad2.rect.width * 0.5f;
@@ -306,7 +306,7 @@ public class SelectController : DefaultGUI
 		// treat as a computer opponent.
 		if (botNext.button() || CustomInputManager.GetButton("O", 0) || CustomInputManager.GetButton("O", 1))
 		{
-			if ((string)GlobalData.controller_team1 != string.Empty)
+			if (GlobalData.controller_team1 != string.Empty)
 			{
 				if (GlobalData.state == GameState.Friendly_selectteam1)
 				{

@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -100,10 +99,10 @@ public class SelectTactic : DefaultGUI
 		{
 			// The x grid runs 0..14 across 252 scaled units; for example x = 7 puts the pin at 126
 			// * xp past the 23 unit inset.
-			float x = ((float)0 + (float)tactics[sel_tactic].positionsx[i]) / 14f * 252 * xp;
+			float x = tactics[sel_tactic].positionsx[i] / 14f * 252 * xp;
 			// y is flipped so 15 lands at the top of the pitch and 0 at the bottom; for example y
 			// = 5 is 10/15 of the map height down.
-			float y = (15 - ((float)0 + (float)tactics[sel_tactic].positionsy[i])) / 15f * map.rect.height;
+			float y = (15 - tactics[sel_tactic].positionsy[i]) / 15f * map.rect.height;
 			pin.moveToTop(x + map.rect.xMin + 23 * xp, y + map.rect.yMin);
 			pin.draw();
 			i += 1;
@@ -133,13 +132,13 @@ public class SelectTactic : DefaultGUI
 			{
 				PlayerPrefs.SetInt("TacticSelected2", sel_tactic);
 				PlayerPrefs.Save();
-				GlobalData.TacticTeam1 = (string)RuntimeServices.op_Addition("newTactics/", tactics[sel_tactic].name);
+				GlobalData.TacticTeam1 = "newTactics/" + tactics[sel_tactic].name;
 			}
 			else
 			{
 				PlayerPrefs.SetInt("TacticSelected", sel_tactic);
 				PlayerPrefs.Save();
-				GlobalData.TacticTeam0 = (string)RuntimeServices.op_Addition("newTactics/", tactics[sel_tactic].name);
+				GlobalData.TacticTeam0 = "newTactics/" + tactics[sel_tactic].name;
 			}
 			fireButtonAnim("next", botNext.rect);
 			if (GlobalData.state == GameState.Friendly_selecttactic1)

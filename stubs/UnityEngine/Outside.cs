@@ -1,6 +1,6 @@
-// Stand-in for the outside scripts the game calls: Boo.Lang.Hash, Boo.Lang.Runtime.RuntimeServices,
-// UnityScript.Lang.Array, fastJSON.JsonParser, JSONParse (over System.Text.Json), iTween (ValueTo, Hash) and the
-// touch Joystick (position -1..1 follows a touch on the left half of the screen).
+// Stand-in for the outside scripts the game calls: Boo.Lang.Hash, UnityScript.Lang.Array, fastJSON.JsonParser,
+// JSONParse (over System.Text.Json), iTween (ValueTo, Hash) and the touch Joystick (position -1..1 follows a touch
+// on the left half of the screen).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,14 +11,6 @@ using UnityEngine;
 namespace Boo.Lang
 {
 	public class Hash : Hashtable { }
-}
-
-namespace Boo.Lang.Runtime
-{
-	public class RuntimeServices
-	{
-		public static string op_Addition(string lhs, string rhs) => lhs + rhs;
-	}
 }
 
 namespace UnityScript.Lang
