@@ -17,7 +17,6 @@ public class Champions : DefaultGUI {
 		GlobalData.team1 = teams[GlobalData.currenteurocup.equipo];
 		
 		int j;
-		j = 0;
 		GameObject[] goArray = GameObject.FindGameObjectsWithTag ("Player");
 		for(j=0;j<goArray.Length;j++)
 		{

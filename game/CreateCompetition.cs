@@ -17,7 +17,6 @@ public class CreateCompetition : DefaultGUI {
 	
 	public override void CustomStart() {
 		int j;
-		j = 0;
 		teams = XMLParser.loadTeams();
 		string[] comps;
 		
@@ -79,7 +78,6 @@ public class CreateCompetition : DefaultGUI {
 	public override void CustomGUI() {
 		bg.draw();
 		int j;
-		j = 0;
 		for(j=0;j<4;j++)
 		{
 			bar[j].draw();

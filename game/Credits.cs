@@ -20,7 +20,6 @@ public class Credits : DefaultGUI {
 	public override void CustomStart() {
 		int j;
 		
-		j=0;
 		for(j=0;j<credits.Length;j++)
 		{
 			titles[j]=LocaleManager.getLiteral(titles[j]);
@@ -90,9 +89,8 @@ public class Credits : DefaultGUI {
 		
 		gs.alignment = a;
 		
-		float b = anim_alpha;
 		Color cgui = GUI.color;
-		cgui.a=b;
+		cgui.a=anim_alpha;
 		GUI.color = cgui;
 		
 		gs.normal.textColor = Color.red;

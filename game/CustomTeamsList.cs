@@ -92,7 +92,6 @@ public class CustomTeamsList : DefaultGUI {
 			scrollPositionY = 
 				GUI.BeginScrollView (scrollRectY, scrollPositionY, scrollRectY2);
 			int j;
-			j = 0;
 			for(j=0;j<ids.Length;j++)
 			{
 				pijama.rect.x = 0;

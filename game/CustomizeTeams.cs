@@ -120,15 +120,13 @@ public class CustomizeTeams : DefaultGUI
 		// Re-enable before drawing the popup so its own controls respond.
 		GUI.enabled = true;
 		if (start_upload == 1) {
-			float a = 0.7f;
 			Color c = GUI.color;
-			c.a = a;
+			c.a = 0.7f;
 			GUI.color = c;
 			GUI.DrawTexture (fulls, tex, ScaleMode.StretchToFill);
 			
-			int b = 1;
 			Color c1 = GUI.color;
-			c1.a = b;
+			c1.a = 1;
 			GUI.color = c1;
 		
 			popup_bg.alpha=1;
@@ -161,15 +159,13 @@ public class CustomizeTeams : DefaultGUI
 
 		}
 		else if (start_upload == 2) {
-			float a = 0.7f;
 			Color c = GUI.color;
-			c.a = a;
+			c.a = 0.7f;
 			GUI.color = c;
 			GUI.DrawTexture (fulls, tex, ScaleMode.StretchToFill);
 			
-			int b = 1;
 			Color c1 = GUI.color;
-			c1.a = b;
+			c1.a = 1;
 			GUI.color = c1;
 			
 			bg.alpha=1;

@@ -45,8 +45,7 @@ public class Equipo {
 	}
 	
 	public string ToString(){
-		string str = "<equipo id=\""+ id +"\" puntos=\""+puntos+"\" goles_favor=\"" + goles_favor + "\" goles_contra=\"" + goles_contra + "\" partidos_jugados=\"" + partidos_jugados + "\" partidos_ganados=\"" + partidos_ganados + "\" partidos_empatados=\"" + partidos_empatados + "\" partidos_perdidos=\"" + partidos_perdidos + "\" calidad=\"" + calidad + "\" />";
-		return str;		
+		return "<equipo id=\""+ id +"\" puntos=\""+puntos+"\" goles_favor=\"" + goles_favor + "\" goles_contra=\"" + goles_contra + "\" partidos_jugados=\"" + partidos_jugados + "\" partidos_ganados=\"" + partidos_ganados + "\" partidos_empatados=\"" + partidos_empatados + "\" partidos_perdidos=\"" + partidos_perdidos + "\" calidad=\"" + calidad + "\" />";
 	}
 	
 }

@@ -51,9 +51,7 @@ public class Eurocup {
 	
 	
 	public string ToString(){
-		string str = string.Empty;
-		
-		str = "<datos id=\""+ id +"\" equipo=\"" + equipo + "\" fase=\"" + fase + "\" jornada=\"" + jornada + "\" dificultad=\"" + dificultad + "\" tiempo_partidos=\"" + tiempo_partidos + "\" />\n";
+		string str = "<datos id=\""+ id +"\" equipo=\"" + equipo + "\" fase=\"" + fase + "\" jornada=\"" + jornada + "\" dificultad=\"" + dificultad + "\" tiempo_partidos=\"" + tiempo_partidos + "\" />\n";
 		
 		foreach(Fase f in fases){
 			str += f.ToString() + "\n";
@@ -64,8 +62,7 @@ public class Eurocup {
 	
 	public static string[]  listCompetitions(){
 		// Returns every file in the data folder, not only saved competitions.
-		string[] files = Directory.GetFiles(Application.persistentDataPath);
-		return files;
+		return Directory.GetFiles(Application.persistentDataPath);
 	}
 	
 	
@@ -97,8 +94,7 @@ public class Eurocup {
 	}
 	
 	public static void copyFile(string origin, string dest){
-		byte[] aux = System.IO.File.ReadAllBytes(origin);
-		System.IO.File.WriteAllBytes (dest, aux);
+		System.IO.File.WriteAllBytes (dest, System.IO.File.ReadAllBytes(origin));
 	}
 	
 	/// <summary>

@@ -156,7 +156,6 @@ public class GlobalData : MonoBehaviour
 	
 	
 	public static void goToInterstital(string next, string msg){
-		int nex = PlayerPrefs.GetInt("NumExecutions", 0);
 		
 		if(GlobalData.isLite) {
 			nextScene = next;
@@ -353,7 +352,6 @@ public class GlobalData : MonoBehaviour
 			} else {
 				
 				foreach(Partido pa in currenteurocup.fases[currenteurocup.fase-1].partidos){
-					System.Random rnd = new System.Random();
 					
 					if(pa.equipo1 == currenteurocup.equipo){
 							pa.goles1 = goals_1;

@@ -516,8 +516,7 @@ public class Globals : MonoBehaviour {
 	// LoadTactic
 	public static byte[] loadTactic(string fileName){
 		TextAsset bindata= Resources.Load(fileName,typeof(TextAsset)) as TextAsset;
-		byte[] bytes = bindata.bytes;
-		return bytes;
+		return bindata.bytes;
 	}
 
 

@@ -246,7 +246,6 @@ public class MainMenu : DefaultGUI
     
     public override void CustomGUI()
     {
-        float alpha = GUI.color.a;
         GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,alpharik);
         // Rotates the halo about a pivot fixed at 57.6% of its width and 65.6% of its height,
         // scaled by 2.5 and turning at 10 degrees per second. The pivot is translated to the
@@ -259,7 +258,6 @@ public class MainMenu : DefaultGUI
         arare.draw();
         
         GUI.matrix = Matrix4x4.identity;
-        alpha = GUI.color.a;
         GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,alpharik);
         tit.draw();
         top.draw();
@@ -267,7 +265,6 @@ public class MainMenu : DefaultGUI
         bot.draw();
         bar.draw();
         logo.draw();
-        alpha = GUI.color.a;
         GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,alpharik);
         
         // While the exit prompt, promo banner or rating prompt is up, the menu buttons are
@@ -379,8 +376,7 @@ public class MainMenu : DefaultGUI
         if(goingBack)
         {
             GUI.color = Color.black;
-            float a = 0.8f;
-            GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,a);
+            GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,0.8f);
             // The dark overlay reuses the splash texture, tinted black at 80% alpha.
             GUI.DrawTexture(fullWindowRect,asTexture,ScaleMode.StretchToFill);
             GUI.color = Color.white;
@@ -418,8 +414,7 @@ public class MainMenu : DefaultGUI
         else if(mobileIntegration.id_banner != string.Empty)
         {
             GUI.color = Color.black;
-            float a = 0.8f;
-            GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,a);
+            GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,0.8f);
             GUI.DrawTexture(fullWindowRect,asTexture,ScaleMode.StretchToFill);
             GUI.color = Color.white;
             banda.draw();
@@ -441,8 +436,7 @@ public class MainMenu : DefaultGUI
         else if(votando)
         {
             GUI.color = Color.black;
-            float a = 0.8f;
-            GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,a);
+            GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,0.8f);
             GUI.DrawTexture(fullWindowRect,asTexture,ScaleMode.StretchToFill);
             GUI.color = Color.white;
             banda.draw();

@@ -17,8 +17,7 @@ public class Partido {
 	}
 	
 	public string ToString(){
-		string str = "<partido id=\""+ id +"\" equipo1=\""+equipo1+"\" equipo2=\"" + equipo2 + "\" goles1=\"" + goles1 + "\" goles2=\"" + goles2 + "\" jugado=\"" + jugado + "\" ganador_penaltis=\"" + ganador_penaltis + "\" />";
-		return str;		
+		return "<partido id=\""+ id +"\" equipo1=\""+equipo1+"\" equipo2=\"" + equipo2 + "\" goles1=\"" + goles1 + "\" goles2=\"" + goles2 + "\" jugado=\"" + jugado + "\" ganador_penaltis=\"" + ganador_penaltis + "\" />";
 	}
 	
 	/// <summary>
@@ -26,12 +25,11 @@ public class Partido {
 	/// picks a penalty winner, 1 or 2.
 	/// </summary>
 	public void playRandomMatch(int level1, int level2){
-		System.Random rnd = random;
-		goles1 = rnd.Next((level1+1)*2);
-		goles2 = rnd.Next((level2+1)*2);
+		goles1 = random.Next((level1+1)*2);
+		goles2 = random.Next((level2+1)*2);
 		
 		if(goles1 == goles2){
-			ganador_penaltis = rnd.Next(2)+1;
+			ganador_penaltis = random.Next(2)+1;
 		}
 		
 		

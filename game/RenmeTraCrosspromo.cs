@@ -115,7 +115,7 @@ public class RenmeTraCrosspromo : MonoBehaviour
         WWW connector = new WWW(url);
         yield return connector;
         //wait for request
-        bool success = (string.IsNullOrEmpty(connector.error) ? true : false);
+        bool success = string.IsNullOrEmpty(connector.error);
         Texture2D tex = null;
         if (success) {
             tex = connector.texture;
@@ -144,7 +144,7 @@ public class RenmeTraCrosspromo : MonoBehaviour
         string bannersSeen = PlayerPrefs.GetString("CrossPromoBannersSeen", string.Empty);
         if (bannersSeen != string.Empty)
             bannersSeen += ",";
-        bannersSeen += string.Empty+id_banner;
+        bannersSeen += id_banner;
         PlayerPrefs.SetString("CrossPromoBannersSeen", bannersSeen);
         id_banner = string.Empty;
         promoPanel.SetActive(false);
@@ -186,11 +186,11 @@ public class RenmeTraCrosspromo : MonoBehaviour
             // The install grace period applies in both branches.
             int elapsed_minutes = Mathf.Abs((int)System.DateTime.Now.Subtract(d).TotalMinutes);
             if (elapsed_minutes > hour_cap * 60)
-                return true && FirstSessionCap();
+                return FirstSessionCap();
             return false;
         }
         else {
-            return true && FirstSessionCap();
+            return FirstSessionCap();
         }
     }
 }

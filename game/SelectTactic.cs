@@ -42,7 +42,6 @@ public class SelectTactic : DefaultGUI
 		float y = box.rect.yMin / yp + 54;
 		buttons.Add(botNext);
 		int i = 0;
-		i = 0;
 		while (i < tactics.Length)
 		{
 			// Buttons are stacked 50 design units apart.
@@ -93,7 +92,6 @@ public class SelectTactic : DefaultGUI
 		box.draw();
 		map.draw();
 		int i = 0;
-		i = 0;
 		// Exactly ten pins are drawn, so every tactic needs at least ten positions.
 		while (i < 10)
 		{
@@ -108,7 +106,6 @@ public class SelectTactic : DefaultGUI
 			i += 1;
 		}
 		int j = 0;
-		j = 0;
 		while (j < botons.Length)
 		{
 			if (botons[j].button())

@@ -26,7 +26,6 @@ public class SelectTeam : DefaultGUI
 		scrollCount = teams.Length;
 		guiteams = new GUIObject[teams.Length];
 		int i = 0;
-		i = 0;
 		while (i < teams.Length) {
 			// Flags sit scrollWidth (128) units apart, so flag i begins at i * 128 scaled by xp.
 			guiteams[i] = new GUIObject(teams[i].getEscut(), TextAnchor.LowerLeft, i * scrollWidth, 90, null);
@@ -158,7 +157,6 @@ public class SelectTeam : DefaultGUI
 		}
 		startScroll();
 		int i = 0;
-		i = 0;
 		while (i < teams.Length) {
 			// Scroll positions are negative, so the absolute value gives the flag index; for
 			// example -3 selects team 3.

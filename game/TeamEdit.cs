@@ -88,8 +88,7 @@ public class TeamEdit : DefaultGUI
 			LocaleManager.getLiteral("Maize"),
 			LocaleManager.getLiteral("Mexican Pink")};
 		textgen = (textgenobj.GetComponent(typeof(TextureGen)) as TextureGen);
-		var player_go = GameObject.Find("player 1");
-		mesh = player_go.transform.Find("player_normal_mesh");
+		mesh = GameObject.Find("player 1").transform.Find("player_normal_mesh");
 		bg = new GUIObject("newGUI/fondo_grupos", TextAnchor.MiddleCenter, 0, 0, null);
 		player = new GUIObject(TextAnchor.MiddleRight, 90, 0, 300, 600, false);
 		var outer_box = new Rect(-64 * DefaultGUI.xp / 2, Screen.height / 2 - 420 * DefaultGUI.yp, 1024 * DefaultGUI.xp, 840 * DefaultGUI.yp);
@@ -130,7 +129,6 @@ public class TeamEdit : DefaultGUI
 		{
 			int q = 0;
 			int s = 6 - col.Length;
-			q = 0;
 			for (; q < s;q++)
 			{
 				col = "0" + col;

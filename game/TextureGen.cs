@@ -22,7 +22,7 @@ public class TextureGen : MonoBehaviour {
 	{
 		if(dictionary == null)
 			dictionary = new Dictionary<string, Texture>();
-		this.gameObject.gameObject.SetActive(false);
+		this.gameObject.SetActive(false);
 	}
 
 	// Update is called once per frame
@@ -156,7 +156,7 @@ public class TextureGen : MonoBehaviour {
 	public void setActivePart(string part, bool act) {
 		Transform t = transform.Find(part);
 		if(t)
-			t.gameObject.gameObject.SetActive(act);
+			t.gameObject.SetActive(act);
 	}
 
 	public void activateUniforme() {
@@ -229,7 +229,7 @@ public class TextureGen : MonoBehaviour {
 	/// it stays off between captures.
 	/// </summary>
 	public Texture2D getTexture2D(bool escut) {
-		this.gameObject.gameObject.SetActive(true);
+		this.gameObject.SetActive(true);
 		Texture2D texture;
 		if(!escut) {
 			activateUniforme();
@@ -269,7 +269,7 @@ public class TextureGen : MonoBehaviour {
 		RenderTexture.active = GetComponent<UnityEngine.Camera>().targetTexture;
 		texture.ReadPixels(new Rect(0, 0, GetComponent<UnityEngine.Camera>().targetTexture.width, GetComponent<UnityEngine.Camera>().targetTexture.height), 0, 0);
 		texture.Apply();
-		this.gameObject.gameObject.SetActive(false);
+		this.gameObject.SetActive(false);
 		RenderTexture.active = tmp;
 		RenderSettings.ambientLight = old_ambient;
 		return texture;
@@ -277,8 +277,7 @@ public class TextureGen : MonoBehaviour {
 
 	public Texture2D saveTexture(string filename, bool escut) {
 		Texture2D texture = getTexture2D(escut);
-		byte[] bytes = texture.EncodeToPNG();
-		File.WriteAllBytes(Application.persistentDataPath+"/"+filename, bytes);
+		File.WriteAllBytes(Application.persistentDataPath+"/"+filename, texture.EncodeToPNG());
 		return texture;
 	}
 }

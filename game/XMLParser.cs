@@ -67,9 +67,7 @@ public class XMLParser : MonoBehaviour
     private static byte[] loadXML(string fileName)
     {
         TextAsset asset = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
-        byte[] xmlPointer = asset.bytes;
-
-        return xmlPointer;
+        return asset.bytes;
     }
 
     private static void StartEncoders()
